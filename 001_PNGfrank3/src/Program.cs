@@ -1163,7 +1163,7 @@ namespace PNG_frank3
                         t2 = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
                         returni.Save(fname6, ImageFormat.Png);
                     }
-                    else if (p.options.mode == 2 || p.options.mode == 7)
+                    else if (p.options.mode == 0 || p.options.mode == 2 || p.options.mode == 7)
                     {
                         if (tmi[topmiplevel] != null)
                         {

@@ -17,12 +17,12 @@ namespace Tinterr {
 
             bool toreturn = false;
             
-            string nt = path_trans + "\\" + name2 + "-" + name1 + "-" + tpngarg + strans;
+            string nt = path_trans + "/" + name2 + "-" + name1 + "-" + tpngarg + strans;
             string str_depthmap_args = "";
             DateTime x1, x2, x3;
 
-            x1 = File.GetLastWriteTime(path_gray + "\\" + name1 + spng);
-            x2 = File.GetLastWriteTime(path_gray + "\\" + name2 + spng);
+            x1 = File.GetLastWriteTime(path_gray + "/" + name1 + spng);
+            x2 = File.GetLastWriteTime(path_gray + "/" + name2 + spng);
             x3 = File.GetLastWriteTime(nt);
 
             // The helper runs only if either source greyscale image is newer than the existing
@@ -48,14 +48,14 @@ namespace Tinterr {
 
                 
                 if (i_usedepth > 0) { // >0 means 'depth in t'
-                    bool b1 = File.Exists(path_depth + "\\" + name1 + spng);
-                    bool b2 = File.Exists(path_depth + "\\" + name2 + spng);
+                    bool b1 = File.Exists(path_depth + "/" + name1 + spng);
+                    bool b2 = File.Exists(path_depth + "/" + name2 + spng);
 
                     // Depth maps are passed only when both exist. If either is missing, the helper
                     // runs without depth arguments, and b_depthmap_failed makes the completion
                     // handler refresh the interpolation settings.
                     if (b1 && b2)
-                        str_depthmap_args = "\"" + path_depth + "\\" + name1 + ".png\" \"" + path_depth + "\\" + name2 + ".png\" ";
+                        str_depthmap_args = "\"" + path_depth + "/" + name1 + ".png\" \"" + path_depth + "/" + name2 + ".png\" ";
                     else {
                         AddInfoTranslations("Depth map files not found!", false);
                         b_depthmap_failed = true;
@@ -68,7 +68,7 @@ namespace Tinterr {
                 processInfo.FileName = path_frank + frankname;
                 processInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
                 processInfo.RedirectStandardOutput = false;
-                processInfo.Arguments = "\"" + path_gray + "\\" + name1 + ".png\" \"" + path_gray + "\\" + name2 + ".png\" " + str_depthmap_args + "\"" + nt + "\" " + tpngarg;
+                processInfo.Arguments = "\"" + path_gray + "/" + name1 + ".png\" \"" + path_gray + "/" + name2 + ".png\" " + str_depthmap_args + "\"" + nt + "\" " + tpngarg;
 
                 try {
                     using (Process exeProcess = Process.Start(processInfo)) {
@@ -94,9 +94,9 @@ namespace Tinterr {
                 return false;
 
             bool b_proper = false;
-            string nt1 = path_trans + "\\" + name2 + "-" + name1 + "-" + tpngarg + strans;
-            string nt2 = path_trans + "\\" + name3 + "-" + name2 + "-" + tpngarg + strans;			
-            string nt3 = path_trans + "\\" + name3 + "-" + name2 + "-" + name1 + "-" + tpngarg + strans;
+            string nt1 = path_trans + "/" + name2 + "-" + name1 + "-" + tpngarg + strans;
+            string nt2 = path_trans + "/" + name3 + "-" + name2 + "-" + tpngarg + strans;			
+            string nt3 = path_trans + "/" + name3 + "-" + name2 + "-" + name1 + "-" + tpngarg + strans;
             DateTime x1, x2, x3;
 			
             x1 = File.GetLastWriteTime(nt1);
@@ -109,7 +109,7 @@ namespace Tinterr {
                 ProcessStartInfo processInfo = new ProcessStartInfo();
                 processInfo.CreateNoWindow = true;
                 processInfo.UseShellExecute = false;
-                processInfo.FileName = path_frank + "\\" + frankname;
+                processInfo.FileName = path_frank + "/" + frankname;
                 processInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
                 processInfo.Arguments = "\"" + nt1 + "\" \"" + nt2 + "\" \"" + nt3 + "\"";
 
@@ -138,9 +138,9 @@ namespace Tinterr {
                 str_slow = namei + "-";
 
             bool toreturn = false;
-            string na = path_trans + "\\" + name2 + "-" + str_slow + name1 + "-" + tpngarg + strans;
-            string nm = path_master + "\\" + name1 + suffix + sratio + spng;
-            string nf = path_mask + "\\" + name2 + "-" + str_slow + name1 + "-" + tpngarg + spng;
+            string na = path_trans + "/" + name2 + "-" + str_slow + name1 + "-" + tpngarg + strans;
+            string nm = path_master + "/" + name1 + suffix + sratio + spng;
+            string nf = path_mask + "/" + name2 + "-" + str_slow + name1 + "-" + tpngarg + spng;
             DateTime x1, x2, x3;
 			
 			x1 = File.GetLastWriteTime(nm);
@@ -331,7 +331,7 @@ namespace Tinterr {
 			
             string name0 = file_gray_array[targetpos];
 
-            DateTime datem = File.GetLastWriteTime(path_gray + "\\" + name0 + spng); // danger of string overflow
+            DateTime datem = File.GetLastWriteTime(path_gray + "/" + name0 + spng); // danger of string overflow
             BackgroundWorker[] backgroundWorker_array = new BackgroundWorker[frank_active];
             for (int i = 0; i < frank_active; i++) {
                 // i=0 => PREVIOUS KEYFRAME + DEPTH
@@ -370,16 +370,16 @@ namespace Tinterr {
                     }
                     AddInfoTranslations("Calculating translation " + frank_checkboxes[i].Text, false);
 
-                    string pm = path_gray + "\\" + target_name + spng;
+                    string pm = path_gray + "/" + target_name + spng;
                     string suffix = "";
                     if (i == 2 || i == 3) 
                         suffix = "p";
-                    string pi = path_master + "\\" + target_name + suffix + sratio + spng;
+                    string pi = path_master + "/" + target_name + suffix + sratio + spng;
                     string pi2n = "";
                     if (secondary_ids[i] >= 0)
                         pi2n = file_gray_array[secondary_ids[i]] + "-";
-                    string pt = path_trans + "\\" + name0 + "-" + pi2n + target_name + "-" + tpngarg + strans;
-                    string pf = path_mask + "\\" + name0 + "-" + pi2n + target_name + "-" + tpngarg + spng;
+                    string pt = path_trans + "/" + name0 + "-" + pi2n + target_name + "-" + tpngarg + strans;
+                    string pf = path_mask + "/" + name0 + "-" + pi2n + target_name + "-" + tpngarg + spng;
 
                     DateTime datem2 = File.GetLastWriteTime(pm);
                     DateTime datelm = File.GetLastWriteTime(pi);
@@ -475,7 +475,7 @@ namespace Tinterr {
         void LoadMorphs() 
         {
             DateTime now1 = DateTime.Now;
-            A once = new A(this);
+            look once = new look { parent = this };
             // There are eleven entries, one per possible slot. Slots that are unused or out of
             // range keep an empty name.
             once.morphnames = new string[] { "", "", "", "", "", "", "", "", "", "", "" };
@@ -483,7 +483,7 @@ namespace Tinterr {
 
             for (int i = 0; i < frank_active; i++) 
             {
-                B each = new B(once);
+                lookStart each = new lookStart { loader = once };
 #pragma warning disable CS1690 // Accessing a member on a field of a marshal-by-reference class may cause a run-time exception
                 each.safei = i;
 #pragma warning restore CS1690 // Accessing a member on a field of a marshal-by-reference class may cause a run-time exception
@@ -493,10 +493,10 @@ namespace Tinterr {
                         str_slow = file_gray_array[secondary_ids[i]] + "-";
                     // Mask names always use the current position as target, whatever targetpos the
                     // morphs were generated for.
-                    each.once.morphnames[i] = path_mask + "\\" + file_gray_array[this.position] + "-" + str_slow + file_gray_array[keyframe_ids[i]] + "-" + tpngarg + spng;
+                    each.loader.morphnames[i] = path_mask + "/" + file_gray_array[this.position] + "-" + str_slow + file_gray_array[keyframe_ids[i]] + "-" + tpngarg + spng;
                 }
 
-                thread_array[each.safei] = new Thread(new ThreadStart(each.act));
+                thread_array[each.safei] = new Thread(new ThreadStart(each.Start));
                 thread_array[each.safei].Start();
             }
 

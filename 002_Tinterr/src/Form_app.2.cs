@@ -85,7 +85,7 @@ namespace Tinterr
 
 			InitializeComponent();
 			form_logframes = new Form_logframes(this);
-			form_logmouse = new Form_logmouse(this);
+			form_logmouse = new Form_logframes(this);
 
 			AddInfoCommon("Started at " + str_start, false);
 			AddInfoCommon("Components have been initialized.", false);
@@ -426,10 +426,10 @@ namespace Tinterr
 
 			// The program folder is checked first and the start-up folder second. path_frank keeps
 			// its trailing backslash so that file names can be appended directly.
-			if (File.Exists(path_exe + "\\PNG-frank3.exe"))
+			if (File.Exists(path_exe + "/PNG-frank3.exe"))
 			{
 				b_frank_exe_ready = true;
-				path_frank = path_exe + "\\";
+				path_frank = path_exe + "/";
 				string tempstr = path_frank;
 				// palette_count is also used here as the length limit for the logged path.
 				if (tempstr.Length > palette_count)
@@ -438,10 +438,10 @@ namespace Tinterr
 				}
 				AddInfoTranslations("PNG-frank3.exe " + tempstr, false);
 			}
-			else if (File.Exists(path_initial + "\\PNG-frank3.exe"))
+			else if (File.Exists(path_initial + "/PNG-frank3.exe"))
 			{
 				b_frank_exe_ready = true;
-				path_frank = path_initial + "\\";
+				path_frank = path_initial + "/";
 				string tempstr = path_frank;
 				if (tempstr.Length > palette_count)
 				{
@@ -492,6 +492,8 @@ namespace Tinterr
 				{
 					// new version cutting away the full path
 					file_gray_array = Directory.GetFiles(path_gray, "*.png");
+					// The merge below needs sorted names; only some file systems list them sorted.
+					Array.Sort(file_gray_array, StringComparer.Ordinal);
 					for (int i = 0; i < file_gray_array.Length; i++)
 					{
 						file_gray_array[i] = Path.GetFileNameWithoutExtension(file_gray_array[i]);
@@ -515,6 +517,7 @@ namespace Tinterr
 			CreateDataFolders();
 
 			file_mask_array = Directory.GetFiles(path_master, "*.png");
+			Array.Sort(file_mask_array, StringComparer.Ordinal);
 			file_errperpix_array = new int[file_gray_array.Length];
 			pregenerated_array = new int[file_gray_array.Length];
 
@@ -530,7 +533,7 @@ namespace Tinterr
 			file_frametype_array = new int[file_gray_array.Length];
 			for (int i = 0; i < file_gray_array.Length; i++)
 			{
-				file_frametype_array[i] = FRAMETYPE_UNKNOWN;
+				file_frametype_array[i] = Const.FRAME_NONE;
 			}
 
 			while (i1 < file_gray_array.Length)
@@ -562,12 +565,12 @@ namespace Tinterr
 						if (maskname[maskname.Length - 2] == '-') maskname = maskname.Substring(0, maskname.Length - 2);
 						if (file_gray_array[i1] == maskname)
 						{
-							file_frametype_array[i1] = FRAMETYPE_KEYFRAME;
+							file_frametype_array[i1] = Const.FRAME_KEY;
 							file_errperpix_array[i1] = 0;
 						}
 						else
 						{
-							if (file_frametype_array[i1] != FRAMETYPE_KEYFRAME) file_frametype_array[i1] = FRAMETYPE_COMBINED;
+							if (file_frametype_array[i1] != Const.FRAME_KEY) file_frametype_array[i1] = Const.FRAME_PART;
 						}
 
 						// j1 is never reset, so each mask is consumed by at most one gray frame.
@@ -578,11 +581,11 @@ namespace Tinterr
 					{
 						// Reaching the first mask that does not match ends this frame. Frames with
 						// no masks at all become generated.
-						if (file_frametype_array[i1] == FRAMETYPE_UNKNOWN) file_frametype_array[i1] = FRAMETYPE_GENERATED;
+						if (file_frametype_array[i1] == Const.FRAME_NONE) file_frametype_array[i1] = Const.FRAME_BLENDED;
 						trackedthis = false;
 					}
 				}
-				if (j1 >= file_mask_array.Length && file_frametype_array[i1] == FRAMETYPE_UNKNOWN) file_frametype_array[i1] = FRAMETYPE_GENERATED;
+				if (j1 >= file_mask_array.Length && file_frametype_array[i1] == Const.FRAME_NONE) file_frametype_array[i1] = Const.FRAME_BLENDED;
 				i1++;
 			}
 			LoadErrPerPixFile();
@@ -615,13 +618,13 @@ namespace Tinterr
 			// along.
 			for (int i = 0; i < file_gray_array.Length; i++)
 			{
-				if (file_frametype_array[i] == FRAMETYPE_KEYFRAME)
+				if (file_frametype_array[i] == Const.FRAME_KEY)
 				{
-					GenerateTPNGsFrom(i, FRAMETYPE_KEYFRAME);
+					GenerateTPNGsFrom(i, Const.FRAME_KEY);
 				}
-				else if (file_frametype_array[i] == FRAMETYPE_COMBINED)
+				else if (file_frametype_array[i] == Const.FRAME_PART)
 				{
-					GenerateTPNGsFrom(i, FRAMETYPE_COMBINED);
+					GenerateTPNGsFrom(i, Const.FRAME_PART);
 				}
 			}
 		}
@@ -635,7 +638,7 @@ namespace Tinterr
 			for (int i = -10; i <= frank_max; i++)
 			{
 				int p = pos_init + i;
-				if (p >= 0 && p < file_gray_array.Length && file_frametype_array[p] != FRAMETYPE_KEYFRAME && pregenerated_array[p] == 0)
+				if (p >= 0 && p < file_gray_array.Length && file_frametype_array[p] != Const.FRAME_KEY && pregenerated_array[p] == 0)
 				{
 					GenerateAllTo(pos_init + i, -1);
 				}

@@ -175,7 +175,7 @@ namespace Tinterr
             // The file is loaded into bitmap_temp and copied, and the temp is then disposed. GDI+
             // keeps a Bitmap built from a path locked to its file, so the copy lets the PNG be
             // overwritten later.
-            bitmap_temp = new Bitmap(path_gray + "\\" + file_gray_array[position] + Form_app.spng);
+            bitmap_temp = new Bitmap(path_gray + "/" + file_gray_array[position] + Form_app.spng);
             bitmap_gray = new Bitmap(bitmap_temp);
             bitmap_temp.Dispose();
 
@@ -207,7 +207,7 @@ namespace Tinterr
             #region LoadMaskImage
 
             bool b_critical = false;
-            string path = path_master + "\\" + currentfile + Form_app.sratio + Form_app.spng;
+            string path = path_master + "/" + currentfile + Form_app.sratio + Form_app.spng;
             if (!File.Exists(path))
             {
                 // Without the exact ratio-suffixed name, other files with the same prefix are
@@ -266,7 +266,7 @@ namespace Tinterr
             // after the frame name.
             if (bitmap_masklocal == null)                           // If keyframe mask wasn't found, try to load local mask instead.
             {
-                path = path_master + "\\" + currentfile + "p" + Form_app.sratio + Form_app.spng;
+                path = path_master + "/" + currentfile + "p" + Form_app.sratio + Form_app.spng;
                 if (!File.Exists(path))
                 {
                     string[] files = Directory.GetFiles(path_master, currentfile + "p*" + Form_app.spng);
@@ -451,7 +451,7 @@ namespace Tinterr
             if (safecopy_frametype == 1) { suff = "p"; }
             try
             {
-                string path = path_master + "\\" + file_gray_array[position] + suff + Form_app.sratio + Form_app.spng;
+                string path = path_master + "/" + file_gray_array[position] + suff + Form_app.sratio + Form_app.spng;
                 bitmap_masklocal.Save(path, ImageFormat.Png);
                 SetChanges(0);
                 AddInfoCommon("Saved", false);
@@ -477,7 +477,7 @@ namespace Tinterr
             catch (Exception) { }
             try
             {
-                string path = path_snapshots + "\\" + file_gray_array[position] + Form_app.sratio + num + Form_app.spng;
+                string path = path_snapshots + "/" + file_gray_array[position] + Form_app.sratio + num + Form_app.spng;
                 bitmap_masklocal.Save(path, ImageFormat.Png);
             }
             catch (Exception)
@@ -496,7 +496,7 @@ namespace Tinterr
             if (!render_coloured) { return; }
             if (bitmap_coloured == null) { return; }
 
-            string filepath_coloured = path_coloured + "\\" + file_gray_array[position] + Form_app.spng;
+            string filepath_coloured = path_coloured + "/" + file_gray_array[position] + Form_app.spng;
 
             // The Exists check tests the folder path, not filepath_coloured, so without reason it
             // is true only when the folder is missing.
@@ -516,7 +516,7 @@ namespace Tinterr
             if (bitmap_masklocal == null && bitmap_maskmix == null) { return; }
 
 
-            string filepath_blended = path_blended + "\\" + file_gray_array[position] + Form_app.sratio + Form_app.spng;
+            string filepath_blended = path_blended + "/" + file_gray_array[position] + Form_app.sratio + Form_app.spng;
 
             if (reason || !File.Exists(path_blended))
             {
@@ -811,7 +811,7 @@ namespace Tinterr
             Process proc = Process.GetCurrentProcess();
             // The query has no space before "AND", so it relies on WQL accepting the number and
             // keyword joined together.
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_Process WHERE ParentProcessId=" + proc.Id + "AND Name=\"PNG-frank2.exe\"");
+            ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_Process WHERE ParentProcessId=" + proc.Id + "AND Name=\"" + frankname + "\"");
             return searcher.Get();
         }
 

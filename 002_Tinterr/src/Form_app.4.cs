@@ -290,7 +290,7 @@ namespace Tinterr
 				// The mipmap is indexed row by row with width xsizem. The multiply is done in long
 				// so large images do not overflow it.
 				byte b = (byte)this.mipmap_gray[(int)(point.X + point.Y * (long)this.xsizem)];
-				this.SetGradientPoint1((int)b);
+				this.SetGradientPoint1(b);
 				return;
 			}
 			// Alt only arms colour picking. The pick itself happens on mouse up.
@@ -373,7 +373,7 @@ namespace Tinterr
 				if (this.mipmap_gray != null)
 				{
 					byte b2 = (byte)this.mipmap_gray[(int)(point.X + point.Y * (long)this.xsizem)];
-					this.SetGradientPoint1((int)b2);
+					this.SetGradientPoint1(b2);
 				}
 				this.last_palette_item = null;
 				return;
@@ -683,7 +683,7 @@ namespace Tinterr
 		{
 			// Brush diameter in mask pixels. Brush dabs are placed every half diameter along the
 			// segment.
-			int num = this.brush * 2 / this.maskratio;
+			int num = this.brush * 2 / Form_app.maskratio;
 			double num2 = Math.Sqrt(Math.Pow((double)(sx1 - sx2), 2.0) + Math.Pow((double)(sy1 - sy2), 2.0));
 			// A zero-length segment makes the step infinite. The loop then places one dab at the
 			// start point.

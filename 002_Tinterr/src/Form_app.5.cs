@@ -336,14 +336,14 @@ namespace Tinterr
             {
                 // Keyframe masks come from the master folder using the gray file name plus sratio
                 // and spng.
-                string s = path_master + "\\" + file_gray_array[posprev] + sratio + spng;
+                string s = path_master + "/" + file_gray_array[posprev] + sratio + spng;
                 // Each file is copied into a new bitmap and the loaded one disposed, so the file
                 // on disk is not held open.
                 bitmap_temp = new Bitmap(s);
                 bitmap_maskkeyprev = new Bitmap(bitmap_temp);
                 bitmap_temp.Dispose();
 
-                s = path_master + "\\" + file_gray_array[posnext] + sratio + spng;
+                s = path_master + "/" + file_gray_array[posnext] + sratio + spng;
                 bitmap_temp = new Bitmap(s);
                 bitmap_maskkeynext = new Bitmap(bitmap_temp);
                 bitmap_temp.Dispose();
@@ -512,7 +512,7 @@ namespace Tinterr
         {
             try
             {
-                using (StreamReader stream = new StreamReader(path_initial + "\\" + errname))
+                using (StreamReader stream = new StreamReader(path_initial + "/" + errname))
                 {
                     string line = "";
                     int i = 0;
@@ -617,7 +617,7 @@ namespace Tinterr
 
                     AddInfoCommon("Pasting image " + clipboard_id + " (" + file_gray_array[clipboard_id] + ")");
                     //finding best position
-                    bitmap_temp = new Bitmap(path_gray + "\\" + file_gray_array[clipboard_id] + spng);
+                    bitmap_temp = new Bitmap(path_gray + "/" + file_gray_array[clipboard_id] + spng);
                     Bitmap bitmap_clip = new Bitmap(bitmap_temp);
                     bitmap_temp.Dispose();
 
@@ -909,7 +909,7 @@ namespace Tinterr
         {
             if (file_gray_array != null)
             {
-                using (StreamWriter stream = new StreamWriter(path_initial + "\\" + errname))
+                using (StreamWriter stream = new StreamWriter(path_initial + "/" + errname))
                 {
                     for (int i = 0; i < file_gray_array.Length; i++)
                     {

@@ -611,9 +611,9 @@ public partial class Form_app : Form
 		// The width byte can hold at most 255, but the sizes passed in here never exceed 224.
 		if (cxsize >= 256) cxsize = 255;
 
-		data[ 2] = 1;                               // image type
+		data[ 2] = 2;                               // image type
 
-		data[ 4] = 0x02;                            // image count
+		data[ 4] = 0x01;                            // image count
 
 		data[ 6] = (byte)cxsize;                    // width of cursor
 		data[ 7] = (byte)cysize;                    // height of cursor

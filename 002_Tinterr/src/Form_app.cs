@@ -17,7 +17,7 @@ namespace Tinterr
 	public partial class Form_app : System.Windows.Forms.Form
 	{
 		Form_logframes form_logframes = null;
-		Form_logmouse form_logmouse = null;
+		Form_logframes form_logmouse = null;
 		Form_dissolve form_dissolve = null;
 		public bool b_exiting = false;
 		private System.Windows.Forms.ColorDialog dialog_colorshadow;
@@ -521,7 +521,7 @@ namespace Tinterr
 		/// </summary>
 		public int GenerateErrorBlendedBitmap(ref Bitmap[] bitmaps, int bitmask, int bitmapcount, ref Bitmap bitmap3)
 		{
-			ErrorBlendContext context = new ErrorBlendContext();
+			ParallelWork context = new ParallelWork();
 			context.bitmapcount = bitmapcount;
 			context.bitmask = bitmask;
 			int result = 0;
@@ -586,14 +586,14 @@ namespace Tinterr
 			// signalled.
 			context.bData3 = bitmap3.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
 
-			worker2.DoWork += new DoWorkEventHandler(context.Worker2_DoWork);
-			worker3.DoWork += new DoWorkEventHandler(context.Worker3_DoWork);
-			worker4.DoWork += new DoWorkEventHandler(context.Worker4_DoWork);
+			worker2.DoWork += new DoWorkEventHandler(context.frankWork);
+			worker3.DoWork += new DoWorkEventHandler(context.cloneWork);
+			worker4.DoWork += new DoWorkEventHandler(context.lastWork);
 			worker2.RunWorkerAsync();
 			worker3.RunWorkerAsync();
 			worker4.RunWorkerAsync();
 			// This thread handles the first quarter of the rows while the workers run.
-			errors = context.BlendRows(0, context.ysize / 4);
+			errors = context.clonedCalc(0, context.ysize / 4);
 			// All three events must be signalled before the error totals are summed and the bits
 			// unlocked. Unlocking early would leave the workers writing into released memory.
 			context.doneEvent2.WaitOne();
@@ -628,8 +628,8 @@ namespace Tinterr
 		/// </summary>
 		public int GenerateColorizedBitmap(Bitmap bitmap1, Bitmap bitmap2, Bitmap bitmap3, double perc = 1d)
 		{
-			ColorizeContext context = new ColorizeContext();
-			context.owner = this;
+			parAtomizerData context = new parAtomizerData();
+			context.formParent = this;
 			context.perc = perc;
 			int result = 0;
 			long starttime = DateTime.Now.Ticks;
@@ -715,14 +715,14 @@ namespace Tinterr
 				context.dsaturation = (double)numericUpDown_blendsaturation.Value / 100d;
 				context.dcurve = (double)numericUpDown_blendcurve.Value / 100d;
 
-				worker2.DoWork += new DoWorkEventHandler(context.Worker2_DoWork);
-				worker3.DoWork += new DoWorkEventHandler(context.Worker3_DoWork);
-				worker4.DoWork += new DoWorkEventHandler(context.Worker4_DoWork);
+				worker2.DoWork += new DoWorkEventHandler(context.WorkSalazar2);
+				worker3.DoWork += new DoWorkEventHandler(context.WorkSalazar3);
+				worker4.DoWork += new DoWorkEventHandler(context.WorkSalazar4);
 				worker2.RunWorkerAsync();
 				worker3.RunWorkerAsync();
 				worker4.RunWorkerAsync();
 				// This thread handles the first quarter of the updated rows while the workers run.
-				context.ColorizeRows(0, context.rectupdate1.Height / 4);
+				context.WorkSalazar2(0, context.rectupdate1.Height / 4);
 				context.doneEvent2.WaitOne();
 				context.doneEvent3.WaitOne();
 				context.doneEvent4.WaitOne();

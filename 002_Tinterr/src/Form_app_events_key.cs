@@ -285,7 +285,7 @@ namespace Tinterr
             }
             else if (keyData == (Keys.P | Keys.Control))
             {
-                ImportPalette();
+                ImportPalette(false);
                 return true;
             }
             else if (keyData == (Keys.U | Keys.Control))

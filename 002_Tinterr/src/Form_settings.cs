@@ -39,8 +39,8 @@ namespace Tinterr
                 // The chosen file's folder is split into a parent and a last segment.
                 // C:\p\gray\f1.png gives project C:\p and grayscale "gray". A folder with no
                 // backslash becomes the project path, and the grayscale path is left empty.
-                fullpath = openFileDialog.FileName.Substring(0, openFileDialog.FileName.LastIndexOf("\\"));
-                j = fullpath.LastIndexOf("\\");
+                fullpath = openFileDialog.FileName.Substring(0, openFileDialog.FileName.LastIndexOf(Path.DirectorySeparatorChar));
+                j = fullpath.LastIndexOf(Path.DirectorySeparatorChar);
                 if (j < 0)
                     j = fullpath.Length;
                 textBox_projectpath.Text = fullpath.Substring(0, j);
@@ -114,8 +114,8 @@ namespace Tinterr
             try
             {
                 di = new DirectoryInfo(textBox_tpngpath.Text);
-                // The translation count adds the .tpng and -e8.png files together.
-                fi = di.EnumerateFileSystemInfos("*.tpng");
+                // The translation count adds the .upng and -e8.png files together.
+                fi = di.EnumerateFileSystemInfos("*.upng");
                 if (fi.Count() > 0)
                 {
                     total += fi.Count();
@@ -227,7 +227,7 @@ namespace Tinterr
                     {
                         string filetodelete;
 
-                        filetodelete = folder + "\\" + files[i];
+                        filetodelete = folder + "/" + files[i];
                         File.Delete(filetodelete + extension);
                         if (folderid != 6)
                         {
@@ -356,7 +356,7 @@ namespace Tinterr
                                 {
                                     string filetodelete;
 
-                                    filetodelete = folder + "\\" + bits[0] + "-" + one + "-" + filter;
+                                    filetodelete = folder + "/" + bits[0] + "-" + one + "-" + filter;
                                     File.Delete(filetodelete + extension);
                                     if (folderid != 6)
                                     {
