@@ -16,6 +16,9 @@ namespace Tinterr
         {
             InitializeComponent();
             Owner = oowner;
+            // The log box gets its window now, on the thread that made it, so that AddEntry can
+            // tell calls from worker threads and hand them over with BeginInvoke.
+            IntPtr handle = textBox_log.Handle;
         }
 
         private void button_close_Click(object sender, EventArgs e)
