@@ -88,7 +88,7 @@ namespace Tinterr
             this.trackBar_saturation.Size = new System.Drawing.Size(200, 24);
             this.trackBar_saturation.TabIndex = 1;
             this.trackBar_saturation.TickStyle = System.Windows.Forms.TickStyle.None;
-            this.trackBar_saturation.Scroll += new System.EventHandler(this.trackBar_saturation_Scroll);
+            this.trackBar_saturation.Scroll += new System.EventHandler(this.trackBar_Scroll);
             // 
             // numericUpDown_saturation
             // 
@@ -107,7 +107,7 @@ namespace Tinterr
             this.numericUpDown_saturation.Size = new System.Drawing.Size(50, 20);
             this.numericUpDown_saturation.TabIndex = 2;
             this.numericUpDown_saturation.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-            this.numericUpDown_saturation.ValueChanged += new System.EventHandler(this.numericUpDown_saturation_ValueChanged);
+            this.numericUpDown_saturation.ValueChanged += new System.EventHandler(this.numericUpDown_ValueChanged);
             // 
             // label_red
             // 
@@ -127,7 +127,7 @@ namespace Tinterr
             this.trackBar_red.Size = new System.Drawing.Size(200, 24);
             this.trackBar_red.TabIndex = 4;
             this.trackBar_red.TickStyle = System.Windows.Forms.TickStyle.None;
-            this.trackBar_red.Scroll += new System.EventHandler(this.trackBar_red_Scroll);
+            this.trackBar_red.Scroll += new System.EventHandler(this.trackBar_Scroll);
             // 
             // numericUpDown_red
             // 
@@ -146,7 +146,7 @@ namespace Tinterr
             this.numericUpDown_red.Size = new System.Drawing.Size(50, 20);
             this.numericUpDown_red.TabIndex = 5;
             this.numericUpDown_red.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-            this.numericUpDown_red.ValueChanged += new System.EventHandler(this.numericUpDown_red_ValueChanged);
+            this.numericUpDown_red.ValueChanged += new System.EventHandler(this.numericUpDown_ValueChanged);
             // 
             // label_green
             // 
@@ -166,7 +166,7 @@ namespace Tinterr
             this.trackBar_green.Size = new System.Drawing.Size(200, 24);
             this.trackBar_green.TabIndex = 7;
             this.trackBar_green.TickStyle = System.Windows.Forms.TickStyle.None;
-            this.trackBar_green.Scroll += new System.EventHandler(this.trackBar_green_Scroll);
+            this.trackBar_green.Scroll += new System.EventHandler(this.trackBar_Scroll);
             // 
             // numericUpDown_green
             // 
@@ -185,7 +185,7 @@ namespace Tinterr
             this.numericUpDown_green.Size = new System.Drawing.Size(50, 20);
             this.numericUpDown_green.TabIndex = 8;
             this.numericUpDown_green.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-            this.numericUpDown_green.ValueChanged += new System.EventHandler(this.numericUpDown_green_ValueChanged);
+            this.numericUpDown_green.ValueChanged += new System.EventHandler(this.numericUpDown_ValueChanged);
             // 
             // label_blue
             // 
@@ -205,7 +205,7 @@ namespace Tinterr
             this.trackBar_blue.Size = new System.Drawing.Size(200, 24);
             this.trackBar_blue.TabIndex = 10;
             this.trackBar_blue.TickStyle = System.Windows.Forms.TickStyle.None;
-            this.trackBar_blue.Scroll += new System.EventHandler(this.trackBar_blue_Scroll);
+            this.trackBar_blue.Scroll += new System.EventHandler(this.trackBar_Scroll);
             // 
             // numericUpDown_blue
             // 
@@ -224,7 +224,7 @@ namespace Tinterr
             this.numericUpDown_blue.Size = new System.Drawing.Size(50, 20);
             this.numericUpDown_blue.TabIndex = 11;
             this.numericUpDown_blue.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-            this.numericUpDown_blue.ValueChanged += new System.EventHandler(this.numericUpDown_blue_ValueChanged);
+            this.numericUpDown_blue.ValueChanged += new System.EventHandler(this.numericUpDown_ValueChanged);
             // 
             // button_ok
             // 

@@ -5,9 +5,15 @@ namespace Tinterr
 {
     public partial class Form_adjust : Form
     {
+        // Each slider with its number box.
+        private readonly TrackBar[] tracks;
+        private readonly NumericUpDown[] numbers;
+
         public Form_adjust()
         {
             InitializeComponent();
+            tracks = new[] { trackBar_saturation, trackBar_red, trackBar_green, trackBar_blue };
+            numbers = new[] { numericUpDown_saturation, numericUpDown_red, numericUpDown_green, numericUpDown_blue };
         }
 
         /// <summary>
@@ -21,47 +27,14 @@ namespace Tinterr
                 (int)numericUpDown_green.Value, (int)numericUpDown_blue.Value);
         }
 
-        private void trackBar_saturation_Scroll(object sender, EventArgs e)
+        private void trackBar_Scroll(object sender, EventArgs e)
         {
-            numericUpDown_saturation.Value = trackBar_saturation.Value;
+            numbers[Array.IndexOf(tracks, sender)].Value = ((TrackBar)sender).Value;
         }
 
-        private void numericUpDown_saturation_ValueChanged(object sender, EventArgs e)
+        private void numericUpDown_ValueChanged(object sender, EventArgs e)
         {
-            trackBar_saturation.Value = (int)numericUpDown_saturation.Value;
-            Adjust();
-        }
-
-        private void trackBar_red_Scroll(object sender, EventArgs e)
-        {
-            numericUpDown_red.Value = trackBar_red.Value;
-        }
-
-        private void numericUpDown_red_ValueChanged(object sender, EventArgs e)
-        {
-            trackBar_red.Value = (int)numericUpDown_red.Value;
-            Adjust();
-        }
-
-        private void trackBar_green_Scroll(object sender, EventArgs e)
-        {
-            numericUpDown_green.Value = trackBar_green.Value;
-        }
-
-        private void numericUpDown_green_ValueChanged(object sender, EventArgs e)
-        {
-            trackBar_green.Value = (int)numericUpDown_green.Value;
-            Adjust();
-        }
-
-        private void trackBar_blue_Scroll(object sender, EventArgs e)
-        {
-            numericUpDown_blue.Value = trackBar_blue.Value;
-        }
-
-        private void numericUpDown_blue_ValueChanged(object sender, EventArgs e)
-        {
-            trackBar_blue.Value = (int)numericUpDown_blue.Value;
+            tracks[Array.IndexOf(numbers, sender)].Value = (int)((NumericUpDown)sender).Value;
             Adjust();
         }
     }
