@@ -106,7 +106,6 @@ namespace Tinterr
             this.numericUpDown_saturation.Name = "numericUpDown_saturation";
             this.numericUpDown_saturation.Size = new System.Drawing.Size(50, 20);
             this.numericUpDown_saturation.TabIndex = 2;
-            this.numericUpDown_saturation.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.numericUpDown_saturation.ValueChanged += new System.EventHandler(this.numericUpDown_ValueChanged);
             // 
             // label_red
@@ -145,7 +144,6 @@ namespace Tinterr
             this.numericUpDown_red.Name = "numericUpDown_red";
             this.numericUpDown_red.Size = new System.Drawing.Size(50, 20);
             this.numericUpDown_red.TabIndex = 5;
-            this.numericUpDown_red.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.numericUpDown_red.ValueChanged += new System.EventHandler(this.numericUpDown_ValueChanged);
             // 
             // label_green
@@ -184,7 +182,6 @@ namespace Tinterr
             this.numericUpDown_green.Name = "numericUpDown_green";
             this.numericUpDown_green.Size = new System.Drawing.Size(50, 20);
             this.numericUpDown_green.TabIndex = 8;
-            this.numericUpDown_green.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.numericUpDown_green.ValueChanged += new System.EventHandler(this.numericUpDown_ValueChanged);
             // 
             // label_blue
@@ -223,7 +220,6 @@ namespace Tinterr
             this.numericUpDown_blue.Name = "numericUpDown_blue";
             this.numericUpDown_blue.Size = new System.Drawing.Size(50, 20);
             this.numericUpDown_blue.TabIndex = 11;
-            this.numericUpDown_blue.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.numericUpDown_blue.ValueChanged += new System.EventHandler(this.numericUpDown_ValueChanged);
             // 
             // button_ok

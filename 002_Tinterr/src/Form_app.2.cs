@@ -170,22 +170,22 @@ namespace Tinterr
 				{
 					if (i != 2)
 					{
-						frank_checkboxes[i].ForeColor = Color.FromArgb(0x0060FF);
+						frank_checkboxes[i].ForeColor = Color.FromArgb(0, 96, 255);
 					}
 					else
 					{
-						frank_checkboxes[i].ForeColor = Color.FromArgb(0x8060FF); // frank 3 violet
+						frank_checkboxes[i].ForeColor = Color.FromArgb(128, 96, 255); // frank 3 violet
 					}
 				}
 				else
 				{
 					if (i != 3)
 					{
-						frank_checkboxes[i].ForeColor = Color.FromArgb(0x00B000);
+						frank_checkboxes[i].ForeColor = Color.FromArgb(0, 176, 0);
 					}
 					else
 					{
-						frank_checkboxes[i].ForeColor = Color.FromArgb(0x80B000); // frank 4 olive
+						frank_checkboxes[i].ForeColor = Color.FromArgb(128, 176, 0); // frank 4 olive
 					}
 				}
 				// Every slot shares the same click and mouse-down handlers as checkBox_frank1, so
@@ -199,8 +199,8 @@ namespace Tinterr
 				frank_checkboxes[i].Parent = checkBox_frank1.Parent;
 			}
 			// original frank colours
-			frank_checkboxes[0].ForeColor = Color.FromArgb(0x0000FF);
-			frank_checkboxes[1].ForeColor = Color.FromArgb(0x008000);
+			frank_checkboxes[0].ForeColor = Color.FromArgb(0, 0, 255);
+			frank_checkboxes[1].ForeColor = Color.FromArgb(0, 128, 0);
 
 			comboBox_keyframesources.SelectedIndex = 0;
 

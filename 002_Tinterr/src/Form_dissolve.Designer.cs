@@ -110,7 +110,6 @@ namespace Tinterr
             this.numericUpDown_percentage1.Name = "numericUpDown_percentage1";
             this.numericUpDown_percentage1.Size = new System.Drawing.Size(45, 20);
             this.numericUpDown_percentage1.TabIndex = 3;
-            this.numericUpDown_percentage1.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.numericUpDown_percentage1.Value = new decimal(new int[] {
             50,
             0,
@@ -152,7 +151,6 @@ namespace Tinterr
             this.numericUpDown_offsetx1.Name = "numericUpDown_offsetx1";
             this.numericUpDown_offsetx1.Size = new System.Drawing.Size(45, 20);
             this.numericUpDown_offsetx1.TabIndex = 4;
-            this.numericUpDown_offsetx1.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.numericUpDown_offsetx1.ValueChanged += new System.EventHandler(this.numericUpDown_offsetx1_ValueChanged);
             // 
             // label_kayframeid1
@@ -190,7 +188,6 @@ namespace Tinterr
             this.numericUpDown_offsety1.Name = "numericUpDown_offsety1";
             this.numericUpDown_offsety1.Size = new System.Drawing.Size(45, 20);
             this.numericUpDown_offsety1.TabIndex = 5;
-            this.numericUpDown_offsety1.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.numericUpDown_offsety1.ValueChanged += new System.EventHandler(this.numericUpDown_offsety1_ValueChanged);
             // 
             // label_visible1
@@ -301,7 +298,6 @@ namespace Tinterr
             this.numericUpDown_offsety2.Name = "numericUpDown_offsety2";
             this.numericUpDown_offsety2.Size = new System.Drawing.Size(45, 20);
             this.numericUpDown_offsety2.TabIndex = 9;
-            this.numericUpDown_offsety2.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.numericUpDown_offsety2.ValueChanged += new System.EventHandler(this.numericUpDown_offsety2_ValueChanged);
             // 
             // numericUpDown_percentage2
@@ -310,7 +306,6 @@ namespace Tinterr
             this.numericUpDown_percentage2.Name = "numericUpDown_percentage2";
             this.numericUpDown_percentage2.Size = new System.Drawing.Size(45, 20);
             this.numericUpDown_percentage2.TabIndex = 7;
-            this.numericUpDown_percentage2.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.numericUpDown_percentage2.Value = new decimal(new int[] {
             50,
             0,
@@ -334,7 +329,6 @@ namespace Tinterr
             this.numericUpDown_offsetx2.Name = "numericUpDown_offsetx2";
             this.numericUpDown_offsetx2.Size = new System.Drawing.Size(45, 20);
             this.numericUpDown_offsetx2.TabIndex = 8;
-            this.numericUpDown_offsetx2.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.numericUpDown_offsetx2.ValueChanged += new System.EventHandler(this.numericUpDown_offsetx2_ValueChanged);
             // 
             // label_percentage2

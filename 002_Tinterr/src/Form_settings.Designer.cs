@@ -162,7 +162,6 @@ namespace Tinterr
             this.numericUpDown_tcount.Name = "numericUpDown_tcount";
             this.numericUpDown_tcount.Size = new System.Drawing.Size(49, 20);
             this.numericUpDown_tcount.TabIndex = 3;
-            this.numericUpDown_tcount.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.toolTipSettings.SetToolTip(this.numericUpDown_tcount, resources.GetString("numericUpDown_tcount.ToolTip"));
             // 
             // label_tcount
@@ -727,7 +726,6 @@ namespace Tinterr
             this.numericUpDown_fcount.Name = "numericUpDown_fcount";
             this.numericUpDown_fcount.Size = new System.Drawing.Size(49, 20);
             this.numericUpDown_fcount.TabIndex = 2;
-            this.numericUpDown_fcount.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.toolTipSettings.SetToolTip(this.numericUpDown_fcount, resources.GetString("numericUpDown_fcount.ToolTip"));
             this.numericUpDown_fcount.Value = new decimal(new int[] {
             1,
