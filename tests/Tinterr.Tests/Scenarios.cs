@@ -458,7 +458,21 @@ namespace Tinterr.Tests
                 app.Key(Keys.Right);
                 app.WaitIdle();
                 errors = app.Get<int[]>("file_errperpix_array");
-                app.Close();
+
+                // A helper still at work, started as Tinterr starts them: the close waits for it.
+                string big = Path.Combine(dir, "big.png");
+                using (var frame = new Bitmap(Frames.Gray(1), 1600, 1200))
+                    frame.Save(big);
+                var info = new System.Diagnostics.ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PNG-frank3.exe"),
+                    "\"" + big + "\" \"" + big + "\" \"" + Path.Combine(dir, "big.upng") + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
+                using (var helper = System.Diagnostics.Process.Start(info))
+                {
+                    helper.StandardOutput.ReadToEndAsync();
+                    App.Pump(300);
+                    Assert.False(helper.HasExited);
+                    app.Close();
+                    Assert.True(helper.HasExited);
+                }
             }
             Assert.Contains("<saturation>150</saturation>", File.ReadAllText(Path.Combine(dir, "tinterr-cfg.xml")));
             Assert.Equal(6, File.ReadAllLines(Path.Combine(dir, "errperpix.csv")).Length);
