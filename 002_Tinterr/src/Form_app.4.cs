@@ -535,13 +535,14 @@ namespace Tinterr
 			int bottom = this.rect_changed.Bottom;
 			byte* ptr = null;
 			BitmapData bitmapData = null;
-			bitmapData = this.bitmap_masklocal.LockBits(this.rect_changed, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
+			// The whole mask is locked: libgdiplus (Mono) writes a part-locked rectangle back to
+			// the top-left corner too.
+			bitmapData = this.bitmap_masklocal.LockBits(this.rect_mask, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
 			ptr = (byte*)((void*)bitmapData.Scan0);
 			for (int i = top; i < bottom; i++)
 			{
-				// LockBits starts at the top-left of the rectangle, so the bitmap offset is
-				// relative to that rectangle. The buffer index pos uses full-image coordinates.
-				long offset = (long)(i - top) * (long)bitmapData.Stride;
+				// Both the bitmap offset and the buffer index pos use full-image coordinates.
+				long offset = (long)i * (long)bitmapData.Stride + (long)left * 4L;
 				long pos = (long)(left + i * this.xsizem);
 				for (int j = left; j < right; j++)
 				{

@@ -355,20 +355,22 @@ namespace Tinterr
 				return -6;
 
 			Rectangle rect = new Rectangle(0, 0, width, height);
-			// A non-empty rect_changed limits the work to the changed area. Scan0 then points at
-			// that area's corner.
+			// A non-empty rect_changed limits the work to the changed area.
 			if (rect_changed.Width > 0)
 				rect = Rectangle.Intersect(rect, rect_changed);
 
 			int x, y;
-			BitmapData bdata1 = bitmap1.LockBits(rect, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
-			BitmapData bdata2 = bitmap2.LockBits(rect, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
-			BitmapData bdata3 = bitmap3.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
+			// The whole bitmaps are locked: libgdiplus (Mono) writes a part-locked rectangle back
+			// to the top-left corner too.
+			Rectangle whole = new Rectangle(0, 0, width, height);
+			BitmapData bdata1 = bitmap1.LockBits(whole, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+			BitmapData bdata2 = bitmap2.LockBits(whole, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+			BitmapData bdata3 = bitmap3.LockBits(whole, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
 
 			for (y = 0; y < rect.Height; y++)
 			{
 				// All three bitmaps share a size and format, so one stride works for every buffer.
-				int offset = y * bdata1.Stride;
+				int offset = (rect.Y + y) * bdata1.Stride + rect.X * 4;
 				byte* src1 = (byte*)bdata1.Scan0 + offset;
 				byte* src2 = (byte*)bdata2.Scan0 + offset;
 				byte* dst = (byte*)bdata3.Scan0 + offset;
@@ -704,14 +706,15 @@ namespace Tinterr
 				context.doneEvent2 = new AutoResetEvent(false);
 				context.doneEvent3 = new AutoResetEvent(false);
 				context.doneEvent4 = new AutoResetEvent(false);
-				context.bData1 = bitmap1.LockBits(context.rectupdate1, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
-				context.bData3 = bitmap3.LockBits(context.rectupdate1, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
-				// A full-size mask is locked over the same area as the grey image, and a smaller
-				// one over its own mask-space rectangle.
+				// The whole bitmaps are locked (libgdiplus writes a part-locked rectangle back to the
+				// top-left corner too); the workers start at rectupdate1 within them.
+				context.bData1 = bitmap1.LockBits(rect1, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+				context.bData3 = bitmap3.LockBits(rect1, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
+				// A full-size mask is locked like the grey image, a smaller one at its own size.
 				if (context.localratio == 1)
-					context.bData2 = bitmap_mask.LockBits(context.rectupdate1, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+					context.bData2 = bitmap_mask.LockBits(rect1, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
 				else
-					context.bData2 = bitmap_mask.LockBits(rect_mask, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+					context.bData2 = bitmap_mask.LockBits(rect2, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
 				context.dsaturation = (double)numericUpDown_blendsaturation.Value / 100d;
 				context.dcurve = (double)numericUpDown_blendcurve.Value / 100d;
 

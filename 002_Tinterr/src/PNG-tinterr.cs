@@ -446,10 +446,10 @@ namespace Tinterr
 
                     for (v = y1; v < y2; v++)
                     {
-                        int tmp1 = v * bData1.Stride;
+                        int tmp1 = (rectupdate1.Y + v) * bData1.Stride + rectupdate1.X * 4;
                         // The hint bitmap is 1/localratio of the frame size. Example: with
                         // localratio 2, frame row 7 reads hint row 3.
-                        int tmp2 = (v / localratio) * bData2.Stride;
+                        int tmp2 = ((rectupdate1.Y + v) / localratio) * bData2.Stride + rectupdate1.X / localratio * 4;
                         r1 = (byte*)(void*)bData1.Scan0 + tmp1;
                         r2 = (byte*)(void*)bData2.Scan0 + tmp2;
                         r3 = (byte*)(void*)bData3.Scan0 + tmp1;

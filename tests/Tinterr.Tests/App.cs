@@ -192,6 +192,21 @@ namespace Tinterr.Tests
             Pump(600);
         }
 
+        /// <summary>
+        /// A double click on a mask pixel, in the order the window gets it: down, up, down, the
+        /// double click, up.
+        /// </summary>
+        public void DoubleClick(int mx, int my)
+        {
+            Point p = Display(mx, my);
+            Mouse("pictureBox_MouseDown", p);
+            Mouse("pictureBox_MouseUp", p);
+            Mouse("pictureBox_MouseDown", p);
+            Call("pictureBox_DoubleClick", Control<PictureBox>("pictureBox"), new MouseEventArgs(MouseButtons.Left, 2, p.X, p.Y, 0));
+            Mouse("pictureBox_MouseUp", p);
+            Pump(600);
+        }
+
         /// <summary>A drag with the left button from one mask pixel to another.</summary>
         public void Drag(int mx1, int my1, int mx2, int my2)
         {

@@ -112,9 +112,18 @@ namespace Tinterr.Tests
                 app.Click(50, 30);
                 Assert.True(Painted(app.MaskLocal, 52, 32, Blue));
 
+                // A double click draws a line from the last click.
+                app.Click(40, 4);
+                app.DoubleClick(60, 4);
+                Assert.True(Painted(app.MaskLocal, 50, 4, Blue));
+
                 app.Drag(36, 45, 60, 45);
                 Assert.True(Painted(app.MaskLocal, 48, 45, Blue));
                 Assert.Equal(0, app.MaskLocal.GetPixel(48, 42).A);
+
+                // Nothing else changed: not the corner of the mask, nor the frame.
+                Assert.Equal(0, app.MaskLocal.GetPixel(1, 1).A);
+                Assert.True(App.Same(Color.FromArgb(48, 48, 48), app.Get<Bitmap>("bitmap_gray").GetPixel(1, 1)));
 
                 app.Key(Keys.R);    // eraser, on the red disc
                 Assert.True(app.MaskLocal.GetPixel(21, 24).A == 255);
@@ -216,6 +225,11 @@ namespace Tinterr.Tests
                 app.Key(Keys.Z | Keys.Control);
                 Assert.Equal(0, app.MaskLocal.GetPixel(50, 20).A);
                 Assert.True(Painted(app.MaskLocal, 50, 40, Blue));
+
+                // Discard reloads the saved mask.
+                app.Click(50, 20);
+                app.Key(Keys.Escape | Keys.Shift);
+                Assert.Equal(0, app.MaskLocal.GetPixel(50, 20).A);
 
                 // Moving on saves the change (autosave is on).
                 app.Click(10, 10);
