@@ -35,16 +35,9 @@ namespace Tinterr.Tests
 
         internal static int Run(string workdir, out string output, params string[] args)
         {
-            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PNG-frank3.exe");
-            var info = new ProcessStartInfo();
-            bool windows = Environment.OSVersion.Platform == PlatformID.Win32NT;
-            info.FileName = windows ? exe : "mono";
-            info.Arguments = (windows ? "" : "\"" + exe + "\" ") + string.Join(" ", args);
-            info.WorkingDirectory = workdir;
-            info.UseShellExecute = false;
-            info.RedirectStandardOutput = true;
-            using (Process process = Process.Start(info))
+            using (Process process = WindowTests.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PNG-frank3.exe"), string.Join(" ", args), workdir))
             {
+                process.StandardError.ReadToEndAsync();
                 output = process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
                 return process.ExitCode;

@@ -16,7 +16,8 @@ namespace Tinterr.Tests
             get { return AppDomain.CurrentDomain.BaseDirectory; }
         }
 
-        static Process Start(string exe, string args, string workdir)
+        /// <summary>Starts a program of the build as its users start it (with Mono where it is not Windows).</summary>
+        internal static Process Start(string exe, string args, string workdir)
         {
             var info = new ProcessStartInfo();
             bool windows = Environment.OSVersion.Platform == PlatformID.Win32NT;
