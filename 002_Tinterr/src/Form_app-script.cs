@@ -52,8 +52,8 @@ namespace Tinterr {
                     bool b2 = File.Exists(path_depth + "/" + name2 + spng);
 
                     // Depth maps are passed only when both exist. If either is missing, the helper
-                    // runs without depth arguments, and b_depthmap_failed makes the completion
-                    // handler refresh the interpolation settings.
+                    // runs without depth arguments, and b_depthmap_failed leaves the depth letters
+                    // out of the next refresh of the interpolation settings on this frame.
                     if (b1 && b2)
                         str_depthmap_args = "\"" + path_depth + "/" + name1 + ".png\" \"" + path_depth + "/" + name2 + ".png\" ";
                     else {
@@ -443,13 +443,10 @@ namespace Tinterr {
                                 MessageBox.Show(args.Error.ToString());
                             if (!b_exiting)
                                 AddInfoTranslations("Local morph has been generated.", false);
-                            if (b_depthmap_failed == true) {
-                                InterpolationSettingsWasUpdated(false);
-                            }
                             // Each worker's completion tries to load morphs, but
                             // LoadMorphsAfterThreads loads only after all slots report ready. In
                             // practice, the last worker to finish performs the load.
-                            if (targetpos == this.position)
+                            if (targetpos == this.position && !b_exiting)
                                 LoadMorphsAfterThreads();
                         };
                         backgroundWorker_array[i].RunWorkerAsync(i);
@@ -628,10 +625,9 @@ namespace Tinterr {
             skey_ += spng;
             try {
                 foreach (string filepath in Directory.GetFiles(path_master, skey_)) {
-                    // The undo suffix is the current time in whole seconds, because there are
-                    // 10,000,000 ticks per second. Two removals of the same file within one second
-                    // collide, and that Move fails.
-                    long ticks = DateTime.Now.Ticks / 10000000;
+                    // The undo suffix is the current time in ticks (100 ns), so two removals of
+                    // the same file within one second do not collide.
+                    long ticks = DateTime.Now.Ticks;
                     string undofilepath = filepath.Replace(spng, ".undo");
                     undofilepath = undofilepath + ticks;
                     try {
@@ -692,6 +688,10 @@ namespace Tinterr {
                 SetCursor();
                 holding_alt = false;
             }
+            // Mono's DoEvents, which keeps the window alive during a render, brings keys here but
+            // not to ProcessCmdKey.
+            if (m.Msg == WM_KEYDOWN && m.WParam == (IntPtr)Keys.Escape)
+                render_in_progress = false;
             if (m.Msg == WM_KEYUP) {
                 if (m.WParam == (IntPtr)Keys.ControlKey) {
                     if (holding_ctrl) {

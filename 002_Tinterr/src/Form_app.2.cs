@@ -227,6 +227,14 @@ namespace Tinterr
 			}
 
 			pictureBox.MouseWheel += new MouseEventHandler(pictureBox_MouseWheel);
+			// Mono sends the wheel to the focused control and its parents, and the picture box
+			// takes no focus, so the form hands a wheel over the picture on to it.
+			MouseWheel += (sender, e) =>
+			{
+				Point p = pictureBox.PointToClient(MousePosition);
+				if (pictureBox.ClientRectangle.Contains(p) && panel_picture.ClientRectangle.Contains(panel_picture.PointToClient(MousePosition)))
+					pictureBox_MouseWheel(pictureBox, new HandledMouseEventArgs(e.Button, e.Clicks, p.X, p.Y, e.Delta));
+			};
 			toolTip_slow.AutomaticDelay = 1000; // delay in ms
 			toolTip_slow.SetToolTip(textBox_number, "number of the current image");
 			toolTip_slow.SetToolTip(label_total, "number of all images");
@@ -490,6 +498,8 @@ namespace Tinterr
 			{
 				try
 				{
+					// The settings may have chosen another project, whose folders are relative to it.
+					Directory.SetCurrentDirectory(path_project);
 					// new version cutting away the full path
 					file_gray_array = Directory.GetFiles(path_gray, "*.png");
 					// The merge below needs sorted names; only some file systems list them sorted.

@@ -101,7 +101,7 @@ namespace Tinterr
 
             // The fit is letterboxed. Example: a 1000x500 image in an 800x800 box has imageRatio 2
             // and containerRatio 1, so it is width-limited with scaleFactor 0.8, scaledHeight 400
-            // and filler_y = 400/2 - 1 = 199.
+            // and filler_y = 400/2 = 200.
             imageRatio = (float)imageWidth / imageHeight;
             containerRatio = (float)containerWidth / containerHeight;
 
@@ -114,8 +114,7 @@ namespace Tinterr
             {
                 scaleFactor = (float)containerWidth / imageWidth;
                 scaledHeight = imageHeight * scaleFactor;
-                // Unlike filler_x, this vertical filler is shifted by one pixel.
-                filler_y = Math.Abs(containerHeight - scaledHeight) / 2 - 1;
+                filler_y = Math.Abs(containerHeight - scaledHeight) / 2;
             }
             else
             {
@@ -250,6 +249,7 @@ namespace Tinterr
                     Bitmap bitmap_temp2 = new Bitmap(bitmap_masklocal, xsizem, ysizem);
                     bitmap_masklocal = bitmap_temp2;
                     b_critical = true;
+                    comboBox_frametype.SelectedIndex = 0;
                 }
                 else
                 {
@@ -292,6 +292,7 @@ namespace Tinterr
                         Bitmap bitmap_temp2 = new Bitmap(bitmap_masklocal, xsizem, ysizem);
                         bitmap_masklocal = bitmap_temp2;
                         b_critical = true;
+                        comboBox_frametype.SelectedIndex = 1;
                     }
                     else
                     {
@@ -672,6 +673,8 @@ namespace Tinterr
                 }
                 mipmap_gray = null;
                 b_depthmap_failed = false;
+                // Morphs still coming for the frame left are not awaited any more.
+                frame_in_progress = false;
                 rect_changed = Rectangle.Empty;
                 b_regenerated = false;
                 LoadCurrentImage();

@@ -261,6 +261,13 @@ namespace Tinterr
 			{
 				this.panel_picture.Focus();
 			}
+			// Mono raises no Activated when a modal dialog closes, so a Ctrl released there is
+			// read here from the real modifier state, as the Alt check below reads it.
+			if (this.holding_ctrl && (Control.ModifierKeys & Keys.Control) != Keys.Control)
+			{
+				this.holding_ctrl = false;
+				this.SetCursor();
+			}
 			if (e.Button != MouseButtons.Left)
 			{
 				return;
@@ -303,6 +310,10 @@ namespace Tinterr
 				}
 				return;
 			}
+			if (this.comboBox_frametype.SelectedIndex == 0 && this.comboBox_tool.SelectedIndex == 1)
+			{
+				this.ConvertFrameToPartialKeyframe();
+			}
 			// The undo copy is taken before any painting, so the brush-drag restore and undo both
 			// see the state before the stroke.
 			if (this.bitmap_undo != null)
@@ -317,10 +328,6 @@ namespace Tinterr
 			else
 			{
 				this.bitmap_undo = new Bitmap(this.xsizem, this.ysizem, this.bitmap_gray.PixelFormat);
-				this.ConvertFrameToPartialKeyframe();
-			}
-			if (this.comboBox_frametype.SelectedIndex == 0 && this.comboBox_tool.SelectedIndex == 1)
-			{
 				this.ConvertFrameToPartialKeyframe();
 			}
 			this.undo_changes = this.changes;

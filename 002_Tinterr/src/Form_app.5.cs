@@ -179,6 +179,7 @@ namespace Tinterr
                 {
                     fcount = (int)form_settings.numericUpDown_fcount.Value;
                     SetMipMapLevelByFCount(fcount);
+                    InterpolationSettingsWasUpdated(false);
                     SetCursor();
                 }
                 if (save_snapshots != form_settings.checkBox_savesnapshots.Checked)

@@ -853,6 +853,7 @@ namespace Tinterr
             this.numericUpDown_hue.Size = new System.Drawing.Size(46, 20);
             this.numericUpDown_hue.TabIndex = 2;
             this.numericUpDown_hue.ValueChanged += new System.EventHandler(this.numericUpDown_hue_ValueChanged);
+            this.numericUpDown_hue.Enter += new System.EventHandler(this.trackBar_hue_Enter);
             // 
             // label_sat
             // 

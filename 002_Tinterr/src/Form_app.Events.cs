@@ -128,15 +128,13 @@ namespace Tinterr
 															PixelFormat.Format32bppArgb);
 			BitmapData bitmapDatad = bitmap_masklocal.LockBits(rect, ImageLockMode.ReadWrite,
 															PixelFormat.Format32bppArgb);
-			// Row 0 and column 0 are skipped. Starting at x = 1 with pointers at the row start
-			// shifts each row's output left by one pixel compared with the source.
-			for (y = 1; y < ys; y++)
+			for (y = 0; y < ys; y++)
 			{
 				int scanIndex = y * bitmapDatat.Stride;
 				byte* scant, scand;
 				scant = (byte*)(void*)bitmapDatat.Scan0 + scanIndex;
 				scand = (byte*)(void*)bitmapDatad.Scan0 + scanIndex;
-				for (x = 1; x < xs; x++)
+				for (x = 0; x < xs; x++)
 				{
 					int b = *scant++;
 					int g = *scant++;
@@ -150,20 +148,11 @@ namespace Tinterr
 						r = (int)((r * saturation) + (1.0f - saturation) * k);
 						g = (int)((g * saturation) + (1.0f - saturation) * k);
 						b = (int)((b * saturation) + (1.0f - saturation) * k);
-						// Only the upper bound is clamped. Saturation above 1 can push a channel
-						// below 0, and the byte cast then wraps that value.
-						if (r > 255)
-						{
-							r = 255;
-						}
-						if (g > 255)
-						{
-							g = 255;
-						}
-						if (b > 255)
-						{
-							b = 255;
-						}
+						// Saturation above 1 can push a channel past either bound, so each is
+						// clamped before the curves read it.
+						r = Math.Max(0, Math.Min(255, r));
+						g = Math.Max(0, Math.Min(255, g));
+						b = Math.Max(0, Math.Min(255, b));
 					}
 					if (adjustr != 0)
 					{
@@ -177,9 +166,10 @@ namespace Tinterr
 					{
 						b = (int)(b * ((bluemul * b) + blueadd));
 					}
-					*scand++ = (byte)b;
-					*scand++ = (byte)g;
-					*scand++ = (byte)r;
+					// The curves can leave 0..255 too, and a byte cast would wrap the value.
+					*scand++ = (byte)Math.Max(0, Math.Min(255, b));
+					*scand++ = (byte)Math.Max(0, Math.Min(255, g));
+					*scand++ = (byte)Math.Max(0, Math.Min(255, r));
 					*scand++ = a;
 				}
 			}

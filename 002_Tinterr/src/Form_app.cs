@@ -127,6 +127,7 @@ namespace Tinterr
 		private int old_saturation;
 		private int old_luminosity;
 		private byte[] paintbuffer;
+		private const int WM_KEYDOWN = 256;
 		private const int WM_KEYUP = 257;
 		private const int WM_ALTUP = 261;
 		private const int WM_CTRLUP = 258;

@@ -37,8 +37,9 @@ namespace Tinterr
             if (textBox_log.InvokeRequired)
             {
                 // BeginInvoke posts without waiting, so a worker thread calling AddEntry is never
-                // blocked by the UI thread.
-                textBox_log.BeginInvoke((Action)(() =>
+                // blocked by the UI thread. It goes through the owner, since Mono destroys this
+                // window's handles when ShowDialog returns.
+                Owner.BeginInvoke((Action)(() =>
                    {
                        textBox_log.AppendText(timestamp + "\t" + newlog + Environment.NewLine);
                    }));

@@ -170,15 +170,14 @@ namespace Tinterr.Tests
         }
 
         /// <summary>
-        /// Display point of a mask pixel: the picture is shown at zoom 1 and mask ratio 2, and
-        /// ResetCoords puts the picture one pixel lower (filler_y is -1).
+        /// Display point of a mask pixel: the picture is shown at zoom 1 and mask ratio 2.
         /// </summary>
-        static Point Display(int mx, int my)
+        public static Point Display(int mx, int my)
         {
             return new Point(mx * 2 + 1, my * 2);
         }
 
-        void Mouse(string handler, Point p, MouseButtons buttons = MouseButtons.Left)
+        public void Mouse(string handler, Point p, MouseButtons buttons = MouseButtons.Left)
         {
             Call(handler, Control<PictureBox>("pictureBox"), new MouseEventArgs(buttons, 1, p.X, p.Y, 0));
         }

@@ -21,6 +21,17 @@ namespace Tinterr.Tests
             return App.Same(mask.GetPixel(x, y), colour);
         }
 
+        /// <summary>
+        /// A message as Mono's DoEvents brings it: straight to the window procedure of the control
+        /// that has the focus, not through ProcessCmdKey.
+        /// </summary>
+        static void Send(Control control, int msg, IntPtr wparam)
+        {
+            var message = Message.Create(control.Handle, msg, wparam, IntPtr.Zero);
+            typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(control, new object[] { message });
+        }
+
         public static void T1_Start()
         {
             using (var app = new App())
@@ -49,6 +60,19 @@ namespace Tinterr.Tests
             });
             Assert.Contains("Settings;", titles);
             Assert.True(none.Form.IsDisposed);
+
+            // Settings pointed at another project: its frames are loaded.
+            string other = App.MakeProject();
+            var chosen = new App(Frames.TempDir(), false);
+            App.WithDialog(chosen.Start, dialog =>
+            {
+                if (dialog.Text == "Settings")
+                    App.Find<Button>(dialog, "btnOK").PerformClick();
+                else
+                    ChooseFile(dialog, Path.Combine(other, "3-denoise", "000001.png"));
+            });
+            using (chosen)
+                Assert.Equal(new[] { 0, 2, 1, 2, 2, 0 }, chosen.Get<int[]>("file_frametype_array"));
         }
 
         public static void T2_Navigate()
@@ -125,11 +149,25 @@ namespace Tinterr.Tests
                 Assert.Equal(0, app.MaskLocal.GetPixel(1, 1).A);
                 Assert.True(App.Same(Color.FromArgb(48, 48, 48), app.Get<Bitmap>("bitmap_gray").GetPixel(1, 1)));
 
-                app.Key(Keys.R);    // eraser, on the red disc
+                // The eraser, on the red disc: its first drag makes the keyframe partial and erases.
+                app.Key(Keys.R);
+                app.Drag(16, 20, 26, 20);
+                Assert.Equal(1, app.Get<int[]>("file_frametype_array")[0]);
+                Assert.Equal(0, app.MaskLocal.GetPixel(21, 20).A);
                 Assert.True(app.MaskLocal.GetPixel(21, 24).A == 255);
                 app.Click(21, 24);
                 Assert.Equal(0, app.MaskLocal.GetPixel(21, 24).A);
                 Assert.Equal(255, app.MaskLocal.GetPixel(26, 24).A);
+
+                // Alt+click picks the colour, on the bottom row too. Mouse down arms the pick when
+                // the keyboard holds Alt, so it is armed here as that does.
+                app.Key(Keys.B);
+                app.Click(10, 47);
+                app.Call("SetActiveColor", Color.Yellow);
+                app.Set("b_mousedown", true);
+                app.Set("pickacolour", true);
+                app.Mouse("pictureBox_MouseUp", new Point(21, Frames.Height - 1));
+                Assert.True(App.Same(Blue, app.Control<Label>("label_colorfull").BackColor));
             }
         }
 
@@ -184,6 +222,14 @@ namespace Tinterr.Tests
         {
             using (var app = new App())
             {
+                // The H box keeps the saturation and lightness of the colour: red turns blue.
+                app.Call("SetActiveColor", Color.Red);
+                NumericUpDown hue = app.Control<NumericUpDown>("numericUpDown_hue");
+                app.Form.ActiveControl = hue;
+                hue.Value = 240;
+                Color blue = app.Control<Label>("label_colorfull").BackColor;
+                Assert.True(blue.R == 0 && blue.G == 0 && blue.B > 100, blue.ToString());
+
                 Label[] palette = app.Get<Label[]>("palette");
                 app.Control<TabControl>("tabControl_palette").SelectedIndex = 1;
                 app.Control<Button>("button_pal_export").PerformClick();
@@ -219,6 +265,13 @@ namespace Tinterr.Tests
                 using (var saved = new Bitmap(app.PathOf("5-master", "000001-2.png")))
                     Assert.True(Painted(saved, 50, 40, Blue));
                 Assert.Equal(0, app.Get<int>("changes"));
+
+                // A second save within the same second keeps a backup of its own, with no error.
+                bool error = false;
+                app.Set("changes", 1);
+                App.WithDialog(() => app.Key(Keys.S | Keys.Control), box => { error = true; box.Close(); });
+                Assert.False(error);
+                Assert.Equal(2, Directory.GetFiles(app.PathOf("5-master"), "000001-2.undo*").Length);
 
                 app.Click(50, 20);
                 Assert.True(Painted(app.MaskLocal, 50, 20, Blue));
@@ -260,6 +313,11 @@ namespace Tinterr.Tests
                 app.Key(Keys.Add);
                 Assert.Equal("Zoom: 2", app.Control<Label>("label_zoom").Text);
                 Assert.Equal(256, picture.Width);
+
+                // The wheel turned down over the picture while the picture panel has the focus.
+                Cursor.Position = picture.PointToScreen(new Point(20, 20));
+                Send(app.Control<Panel>("panel_picture"), 0x20A, (IntPtr)(-120 << 16));
+                Assert.Equal("Zoom: 3", app.Control<Label>("label_zoom").Text);
             }
         }
 
@@ -303,6 +361,35 @@ namespace Tinterr.Tests
                 Assert.Equal("mttfi", app.Get<string>("tpngarg"));
                 Assert.True(File.Exists(app.PathOf("6-mask", "000004-000001-mttfi.png")));
             }
+
+            // The default configuration asks for depth maps, which this project lacks: the first
+            // frame visited gets the morphs the helpers wrote.
+            string dir = App.MakeProject();
+            File.Delete(Path.Combine(dir, "tinterr-cfg.xml"));
+            using (var app = new App(dir))
+            {
+                app.Control<TextBox>("textBox_number").Text = "4";
+                app.WaitIdle();
+                Color blended = app.Get<Bitmap>("bitmap_maskblended").GetPixel(26, 24);
+                Assert.True(blended.R > 200 && blended.G < 60, blended.ToString());
+            }
+        }
+
+        public static void T10_RenderStopsOnEscape()
+        {
+            using (var app = new App())
+            {
+                var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += (sender, e) =>
+                {
+                    timer.Stop();
+                    Send(app.Control<Panel>("panel_picture"), 0x100, (IntPtr)Keys.Escape);
+                };
+                timer.Start();
+                app.Control<Button>("button_render").PerformClick();
+                Assert.Equal(0, app.Position);
+                Assert.False(File.Exists(app.PathOf("8-colored", "000006.png")));
+            }
         }
 
         public static void T11_Dissolve()
@@ -328,21 +415,34 @@ namespace Tinterr.Tests
         {
             using (var app = new App())
             {
-                App.WithDialog(() => app.Key(Keys.U | Keys.Control), dialog =>
+                // Ctrl is pressed, then U, and Ctrl is let go in the dialog.
+                App.WithDialog(() => { app.Key(Keys.ControlKey | Keys.Control); app.Key(Keys.U | Keys.Control); }, dialog =>
                 {
                     App.Find<NumericUpDown>(dialog, "numericUpDown_saturation").Value = -20;
                     dialog.DialogResult = DialogResult.Cancel;
                 });
                 Assert.True(App.Same(Color.Red, app.MaskLocal.GetPixel(21, 24)));
 
+                // A click after the dialog paints: on the top row and in the last column.
+                Color green = Color.FromArgb(100, 200, 100);
+                app.Call("SetActiveColor", green);
+                app.Click(30, 0);
+                app.Click(63, 10);
+                Assert.True(Painted(app.MaskLocal, 30, 0, green) && Painted(app.MaskLocal, 63, 10, green));
+
+                // More saturation and green: each channel stops at 0 or 255, over the whole mask.
+                int changes = app.Get<int>("changes");
                 App.WithDialog(() => app.Control<Button>("button_adjust").PerformClick(), dialog =>
                 {
-                    App.Find<NumericUpDown>(dialog, "numericUpDown_saturation").Value = -20;
+                    App.Find<NumericUpDown>(dialog, "numericUpDown_saturation").Value = 20;
+                    App.Find<NumericUpDown>(dialog, "numericUpDown_green").Value = 127;
                     dialog.DialogResult = DialogResult.OK;
                 });
-                Color gray = app.MaskLocal.GetPixel(21, 24);
-                Assert.True(gray.R == gray.G && gray.G == gray.B && gray.R > 0, gray.ToString());
-                Assert.Equal(1, app.Get<int>("changes"));
+                Assert.True(App.Same(Color.Red, app.MaskLocal.GetPixel(21, 24)), app.MaskLocal.GetPixel(21, 24).ToString());
+                Color adjusted = Color.FromArgb(41, 255, 41);
+                Assert.True(Painted(app.MaskLocal, 30, 0, adjusted), app.MaskLocal.GetPixel(30, 0).ToString());
+                Assert.True(Painted(app.MaskLocal, 63, 10, adjusted), app.MaskLocal.GetPixel(63, 10).ToString());
+                Assert.Equal(changes + 1, app.Get<int>("changes"));
             }
         }
 
@@ -398,11 +498,18 @@ namespace Tinterr.Tests
                     App.Find<Button>(dialog, "button_cleanup4").PerformClick();
                     Assert.Equal(translations + " file(s)", App.Find<Label>(dialog, "label_filecount_translation").Text);
                     App.Find<CheckBox>(dialog, "checkBox_savelog").Checked = true;
+                    App.Find<NumericUpDown>(dialog, "numericUpDown_fcount").Value = 2;
                     dialog.DialogResult = DialogResult.OK;
                 });
                 Assert.False(File.Exists(app.PathOf("4-translations", "000002-000001-old.upng")));
                 Assert.True(File.Exists(app.PathOf("4-translations", "000002-000001-ttfi.upng")));
                 Assert.True(app.Get<bool>("save_eventlog"));
+
+                // Mask diminution 2: the arguments say so, and a keyframe mask of the old size is
+                // resized when it is loaded and stays a keyframe.
+                Assert.Equal("ttffi", app.Get<string>("tpngarg"));
+                app.Key(Keys.Home);
+                Assert.Equal(0, app.Control<ComboBox>("comboBox_frametype").SelectedIndex);
             }
         }
 
@@ -421,6 +528,10 @@ namespace Tinterr.Tests
                     Assert.Contains("Mouse down at", App.Find<TextBox>(log, "textBox_log").Text);
                     log.DialogResult = DialogResult.Cancel;
                 });
+                // Workers log into the closed windows.
+                app.Key(Keys.Right);
+                app.WaitIdle();
+                Assert.Contains("Frank result", app.Get<Form_logframes>("form_logframes").textBox_log.Text);
                 app.Set("save_eventlog", true);
                 app.Close();
                 Assert.Contains("Opening file #0 000001", File.ReadAllText(app.PathOf("tinterr.log")));
@@ -495,6 +606,19 @@ namespace Tinterr.Tests
             {
                 Assert.Equal(150, again.Control<NumericUpDown>("numericUpDown_blendsaturation").Value);
                 Assert.Equal(errors[1], again.Get<int[]>("file_errperpix_array")[1]);
+
+                // Closed while its helpers make new morphs for this frame: their completion ends
+                // quietly.
+                again.Key(Keys.Right);
+                again.WaitIdle();
+                again.Key(Keys.M);
+                App.WaitFor(() =>
+                {
+                    object helpers = again.Call("GetSubprocesses");
+                    return (int)helpers.GetType().GetProperty("Count").GetValue(helpers) > 0;
+                });
+                again.Form.Close();
+                App.Pump(2000);
             }
         }
     }

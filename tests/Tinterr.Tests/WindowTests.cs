@@ -51,6 +51,7 @@ namespace Tinterr.Tests
         [Fact] public void T7_View() { Scenario("T7_View"); }
         [Fact] public void T8_FrameType() { Scenario("T8_FrameType"); }
         [Fact] public void T9_Morph() { Scenario("T9_Morph"); }
+        [Fact] public void T10_RenderStopsOnEscape() { Scenario("T10_RenderStopsOnEscape"); }
         [Fact] public void T11_Dissolve() { Scenario("T11_Dissolve"); }
         [Fact] public void T12_Adjust() { Scenario("T12_Adjust"); }
         [Fact] public void T13_Clipboard() { Scenario("T13_Clipboard"); }
@@ -65,19 +66,22 @@ namespace Tinterr.Tests
         public void T10_RenderForwardFromTheCommandLine()
         {
             string dir = App.MakeProject();
-            using (Process process = Start(Path.Combine(Folder, "Tinterr.exe"), "ttfi", dir))
+            // The default configuration, which asks for the depth maps this project lacks.
+            File.Delete(Path.Combine(dir, "tinterr-cfg.xml"));
+            using (Process process = Start(Path.Combine(Folder, "Tinterr.exe"), "fi", dir))
             {
                 process.StandardOutput.ReadToEndAsync();
                 process.StandardError.ReadToEndAsync();
                 Assert.True(process.WaitForExit(300000), "the render did not end");
             }
+            // Every frame is coloured on its disc, with the argument given.
             for (int i = 1; i <= 6; i++)
-                Assert.True(File.Exists(Path.Combine(dir, "8-colored", App.Name(i) + ".png")), App.Name(i));
-            using (var frame = new System.Drawing.Bitmap(Path.Combine(dir, "8-colored", "000004.png")))
-            {
-                var disc = frame.GetPixel(52, 48);
-                Assert.True(disc.R > disc.G + 40, disc.ToString());
-            }
+                using (var frame = new System.Drawing.Bitmap(Path.Combine(dir, "8-colored", App.Name(i) + ".png")))
+                {
+                    var disc = frame.GetPixel(40 + 3 * i, 48);
+                    Assert.True(disc.R > disc.G + 40, App.Name(i) + " " + disc);
+                }
+            Assert.True(File.Exists(Path.Combine(dir, "4-translations", "000004-000001-fi.upng")));
         }
     }
 }
