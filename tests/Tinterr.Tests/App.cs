@@ -172,7 +172,7 @@ namespace Tinterr.Tests
         /// <summary>
         /// Display point of a mask pixel: the picture is shown at zoom 1 and mask ratio 2.
         /// </summary>
-        public static Point Display(int mx, int my)
+        static Point Display(int mx, int my)
         {
             return new Point(mx * 2 + 1, my * 2);
         }
