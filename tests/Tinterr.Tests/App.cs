@@ -19,6 +19,7 @@ namespace Tinterr.Tests
         const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
         public readonly string Dir;
         public Form_app Form;
+        Work work;
 
         public App(string dir = null, bool start = true)
         {
@@ -58,6 +59,8 @@ namespace Tinterr.Tests
         {
             Directory.SetCurrentDirectory(Dir);
             Form = new Form_app();
+            work = new Work(SynchronizationContext.Current);
+            SynchronizationContext.SetSynchronizationContext(work);
             Form.Show();
             Pump(300);
             WaitIdle();
@@ -98,11 +101,72 @@ namespace Tinterr.Tests
             }
         }
 
-        /// <summary>Waits until the frame's morphs are loaded and no helper is at work.</summary>
+        /// <summary>
+        /// Waits until the frame's morphs are loaded and no helper is at work: every worker the
+        /// window started has ended and its completion has run. A change on the frame in view
+        /// starts the helpers again while the slots still count as ready from before, so the
+        /// first completion already clears frame_in_progress.
+        /// </summary>
         public void WaitIdle()
         {
-            WaitFor(() => !Get<bool>("frame_in_progress"));
+            WaitFor(() => work.Idle && !Get<bool>("frame_in_progress"));
             Pump(200);
+        }
+
+        /// <summary>
+        /// The window thread's synchronization context, which counts the operations begun on it
+        /// (the window's BackgroundWorkers) and the completions they post, until each has run.
+        /// </summary>
+        class Work : SynchronizationContext
+        {
+            readonly SynchronizationContext window;
+            int open;
+
+            public Work(SynchronizationContext window)
+            {
+                this.window = window;
+            }
+
+            public bool Idle
+            {
+                get { return Volatile.Read(ref open) == 0; }
+            }
+
+            public override void OperationStarted()
+            {
+                Interlocked.Increment(ref open);
+            }
+
+            public override void OperationCompleted()
+            {
+                Interlocked.Decrement(ref open);
+            }
+
+            public override void Post(SendOrPostCallback callback, object state)
+            {
+                Interlocked.Increment(ref open);
+                window.Post(s =>
+                {
+                    try
+                    {
+                        callback(s);
+                    }
+                    finally
+                    {
+                        Interlocked.Decrement(ref open);
+                    }
+                }, state);
+            }
+
+            public override void Send(SendOrPostCallback callback, object state)
+            {
+                window.Send(callback, state);
+            }
+
+            public override SynchronizationContext CreateCopy()
+            {
+                return this;
+            }
         }
 
         public T Get<T>(string name)

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text;
+using System.Threading;
 using Xunit;
 
 namespace Tinterr.Tests
@@ -33,12 +35,30 @@ namespace Tinterr.Tests
         static void Scenario(string name)
         {
             Environment.SetEnvironmentVariable("TINTERR_SCENARIO", name);
+            var output = new StringBuilder();
+            var closed = new CountdownEvent(2);
             using (Process process = Start(Path.Combine(Folder, "Tinterr.Tests.exe"), "", Folder))
             {
-                var error = process.StandardError.ReadToEndAsync();
-                string output = process.StandardOutput.ReadToEnd();
-                Assert.True(process.WaitForExit(300000), name + " did not end");
-                Assert.True(process.ExitCode == 0, output + error.Result);
+                DataReceivedEventHandler read = (sender, e) =>
+                {
+                    if (e.Data == null)
+                        closed.Signal();
+                    else
+                        lock (output)
+                            output.AppendLine(e.Data);
+                };
+                process.OutputDataReceived += read;
+                process.ErrorDataReceived += read;
+                process.BeginOutputReadLine();
+                process.BeginErrorReadLine();
+                // A scenario that hangs (a dialog left open) is ended after five minutes.
+                bool ended = process.WaitForExit(300000);
+                if (!ended)
+                    process.Kill();
+                // Helpers that outlive a killed scenario keep its output open: ten seconds more.
+                closed.Wait(10000);
+                lock (output)
+                    Assert.True(ended && process.ExitCode == 0, (ended ? "" : name + " did not end; it printed:\n") + output);
             }
         }
 
