@@ -147,8 +147,8 @@ namespace PNG_frank3
             sum = 0;
             int mapsize = histogram[histogram_max];
             // Uses integer division. For example, 1000 pixels gives a threshold of 142, so the
-            // points fall near cumulative counts 284, 426 and so on. Note that (dot+1) is used, so
-            // the first interior point sits at 2/7, not 1/7.
+            // points fall near cumulative counts 142, 284 and so on, the first interior point at
+            // 1/7.
             treshold = mapsize / 7;
 
             points[0] = 0;
@@ -159,9 +159,9 @@ namespace PNG_frank3
                 sum += histogram[i];
                 // This is a while loop because a single heavy bin can cross several thresholds at
                 // once and must place several points.
-                while (sum >= (dot + 1) * treshold && dot < levelpointcount - 1)
+                while (sum >= dot * treshold && dot < levelpointcount - 1)
                 {
-                    float over = (sum - ((dot + 1) * treshold));
+                    float over = (sum - (dot * treshold));
                     // histogram[i] is nonzero here, since sum only reached the threshold by adding
                     // this bin. The exception is a threshold of 0, which happens with fewer than 7
                     // pixels.
@@ -235,7 +235,12 @@ namespace PNG_frank3
                         }
                         // Each map stores tdim (3) ints per pixel: dx, dy, and error.
                         int ind = (cx + cy * xsa[i]) * 3;
-                        rel += tm[i][ind + 2];
+                        // A level below the F deviation is not searched and keeps int.MaxValue,
+                        // which adds no error.
+                        if (tm[i][ind + 2] != int.MaxValue)
+                        {
+                            rel += tm[i][ind + 2];
+                        }
                         cx >>= 1;
                         cy >>= 1;
                     }
@@ -597,6 +602,12 @@ namespace PNG_frank3
                             wx = tpngi.Width;
                             wy = tpngi.Height;
                         }
+                        else if (wx != tpngi.Width || wy != tpngi.Height)
+                        {
+                            // It is warped pixel by pixel with a map of the source's size.
+                            Console.WriteLine("\nError: different size: " + wx + " x " + wy + " and " + tpngi.Width + " x " + tpngi.Height);
+                            return -1;
+                        }
                     }
 
                     hx = wx;
@@ -694,10 +705,12 @@ namespace PNG_frank3
                             if (wx != tw)
                             {
                                 Console.WriteLine("\nError: different width: " + wx + " and " + tw);
+                                return -1;
                             }
                             else if (wy != th)
                             {
                                 Console.WriteLine("\nError: different height: " + wy + " and " + th);
+                                return -1;
                             }
                         }
 
@@ -724,10 +737,12 @@ namespace PNG_frank3
                                 if (wx != tw2)
                                 {
                                     Console.WriteLine("\nError: different width: " + wx + " and " + tw2);
+                                    return -1;
                                 }
                                 else if (wy != th2)
                                 {
                                     Console.WriteLine("\nError: different height: " + wy + " and " + th2);
+                                    return -1;
                                 }
 
                                 // The second map is decoded into tint. The composing branch later
@@ -739,6 +754,7 @@ namespace PNG_frank3
                             {
                                 Console.WriteLine("Error opening TPNG file.\n\n" + err);
                                 Console.WriteLine(err.GetType().Name);
+                                return -1;
                             }
                         }
 
@@ -1185,6 +1201,23 @@ namespace PNG_frank3
                                 int movb = tint[dx + 1];
                                 int xc = x + mova;
                                 dy = y + movb;
+                                // An offset that points outside the image reads its edge pixel.
+                                if (xc < 0)
+                                {
+                                    xc = 0;
+                                }
+                                else if (xc >= wx)
+                                {
+                                    xc = wx - 1;
+                                }
+                                if (dy < 0)
+                                {
+                                    dy = 0;
+                                }
+                                else if (dy >= wy)
+                                {
+                                    dy = wy - 1;
+                                }
                                 int ind = (xc + dy * wx) * 3;
                                 // C# evaluates the index before the right-hand side, so dx - 1
                                 // here is the slot just assigned.
@@ -1197,7 +1230,7 @@ namespace PNG_frank3
                         }
 
                         t2 = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
-                        SaveUPNG(ref o, wx, wy, fname6.ToLower(), wx, wy);
+                        SaveUPNG(ref o, wx, wy, fname6, wx, wy);
                     }
                 }
                 catch (System.ArgumentException err)

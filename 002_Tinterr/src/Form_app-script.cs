@@ -150,9 +150,9 @@ namespace Tinterr {
             // The morph and mask are regenerated when the master mask or the translation is newer
             // than the output mask.
             if (x1 > x2 || x3 > x2) {
-                // A missing translation file reports a very early default time. This check skips
-                // the helper when there is no translation to apply.
-                if (x3 > new DateTime(100000)) {
+                // A missing translation file reports a very early default time, so its existence
+                // is checked: the helper is skipped when there is no translation to apply.
+                if (File.Exists(na)) {
                     ProcessStartInfo processInfo = new ProcessStartInfo();
                     processInfo.CreateNoWindow = true;
                     processInfo.UseShellExecute = false;

@@ -135,9 +135,8 @@ namespace Tinterr
 
         public Point DisplayCoords(Point p)
         {
-            // The display position is truncated to int before it is multiplied by maskratio, so
-            // the two mappings only round-trip up to rounding.
-            return new Point { X = (int)(p.X * scaleFactor + filler_x) * maskratio, Y = (int)(p.Y * scaleFactor + filler_y) * maskratio };
+            // The two mappings only round-trip up to rounding.
+            return new Point { X = (int)(p.X * maskratio * scaleFactor + filler_x), Y = (int)(p.Y * maskratio * scaleFactor + filler_y) };
         }
 
         /// <summary>
@@ -247,6 +246,7 @@ namespace Tinterr
                 {
                     AddInfoCommon(masklocalname + " Incorrect mask size! Adjusting. ", false);
                     Bitmap bitmap_temp2 = new Bitmap(bitmap_masklocal, xsizem, ysizem);
+                    bitmap_masklocal.Dispose();
                     bitmap_masklocal = bitmap_temp2;
                     b_critical = true;
                     comboBox_frametype.SelectedIndex = 0;
@@ -287,9 +287,9 @@ namespace Tinterr
                     if (xsizem != bitmap_masklocal.Width || ysizem != bitmap_masklocal.Height)
                     {
                         AddInfoCommon(masklocalname + " Incorrect mask size! Adjusting. ", false);
-                        // The mask is rescaled to mask size. The mismatched original is dropped
-                        // without being disposed.
+                        // The mask is rescaled to mask size, and the mismatched original disposed.
                         Bitmap bitmap_temp2 = new Bitmap(bitmap_masklocal, xsizem, ysizem);
+                        bitmap_masklocal.Dispose();
                         bitmap_masklocal = bitmap_temp2;
                         b_critical = true;
                         comboBox_frametype.SelectedIndex = 1;
@@ -602,15 +602,17 @@ namespace Tinterr
             if (newpos != position || forcechange)
             {
                 // Blended and coloured saves run in parallel with the master save. Both are joined
-                // before the bitmaps are disposed below, which they copy from.
+                // before the bitmaps are disposed below, which they copy from; the blended one
+                // before the master save, since both read the local mask.
                 if (checkBox_autosavecur.Checked && changes > 0 && !render_in_progress)
                 {
                     Thread bth = new Thread(() => { SaveBlendedImage(false); });
                     bth.Start();
                     Thread tth = new Thread(() => { SaveColouredImage(false); });
                     tth.Start();
+                    bth.Join();
                     SaveMasterImage();
-                    bth.Join(); tth.Join();
+                    tth.Join();
                 }
                 else if (changes > 0 || b_regenerated) // I want to save the blended image anyway, if it has been regenerated and the master is already saved - and there may be changes accidentally.
                 {

@@ -375,7 +375,11 @@ namespace Tinterr
 				Point location = e.Location;
 				Point point = this.PictureCoords(location);
 				this.form_logmouse.AddEntry("Colour pick at " + e.Location.ToString());
-				this.SetActiveColor(this.bitmap_maskmix.GetPixel(point.X, point.Y));
+				// With no mask shown there is no colour to pick.
+				if (this.bitmap_maskmix != null)
+				{
+					this.SetActiveColor(this.bitmap_maskmix.GetPixel(point.X, point.Y));
+				}
 				this.label_colorpicked.BackColor = this.label_colorfull.BackColor;
 				if (this.mipmap_gray != null)
 				{
@@ -694,8 +698,8 @@ namespace Tinterr
 			int num = this.brush * 2 / Form_app.maskratio;
 			double num2 = Math.Sqrt(Math.Pow((double)(sx1 - sx2), 2.0) + Math.Pow((double)(sy1 - sy2), 2.0));
 			// A zero-length segment makes the step infinite. The loop then places one dab at the
-			// start point.
-			double num3 = (double)num / num2 / 2.0;
+			// start point. A brush under one mask pixel steps by half a pixel.
+			double num3 = (double)Math.Max(num, 1) / num2 / 2.0;
 			if (this.bitmap_masklocal == null)
 			{
 				this.bitmap_masklocal = new Bitmap(this.xsizem, this.ysizem, this.bitmap_gray.PixelFormat);

@@ -574,6 +574,7 @@ namespace Tinterr
                 // Paste works only onto an empty mask or one of the same size.
                 if (bitmap_masklocal == null || bitmap_clipboard.Size == bitmap_masklocal.Size)
                 {
+                    if (bitmap_masklocal != null) { bitmap_masklocal.Dispose(); }
                     bitmap_masklocal = new Bitmap(bitmap_clipboard);
                     AddInfoCommon("Clipboard pasted.");
                     changes++;

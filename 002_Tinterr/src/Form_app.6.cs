@@ -332,7 +332,10 @@ public partial class Form_app : Form
 				// The file must begin with the header that PalExport writes. A first line shorter
 				// than 8 characters throws and is reported as a failed import.
 				if (line.Substring(0,8) != "Palette ")
+					{
 					AddInfoCommon("Wrong format of the file!", false);
+					return;
+					}
 				else
 					{
 					int index = 0;
@@ -710,6 +713,7 @@ public partial class Form_app : Form
 				label_info.ForeColor = Color.Red;
 				AddInfoCommon("Waiting for running subprocesses: " + gracefulcloses.Count.ToString(), false);
 				Thread.Sleep(200);
+				gracefulcloses.Dispose();
 				gracefulcloses = GetSubprocesses();
 				}
 			label_info.ForeColor = Color.Black;

@@ -330,9 +330,10 @@ namespace Tinterr
 						ptr += 4 * maskratio;
 						index++;
 					}
-					// After a row of blocks the pointer sits at the start of the block's second
-					// row. This skips the remaining maskratio - 1 rows to reach the next block
-					// row.
+					// After a row of blocks the leftover edge pixels are skipped, so the pointer
+					// sits at the start of the block's second row. This skips the remaining
+					// maskratio - 1 rows to reach the next block row.
+					ptr += 4 * (width - mipwidth * maskratio);
 					ptr += width * 4 * (maskratio - 1);
 				}
 				bitmap.UnlockBits(bdata);
@@ -734,6 +735,9 @@ namespace Tinterr
 				bitmap3.UnlockBits(context.bData3);
 				bitmap_mask.UnlockBits(context.bData2);
 				bitmap1.UnlockBits(context.bData1);
+				// A blurred or upscaled mask is this call's own.
+				if (bitmap_mask != bitmap2)
+					bitmap_mask.Dispose();
 			}
 
 			Graphics graphics = Graphics.FromImage(bitmap3);
@@ -744,6 +748,7 @@ namespace Tinterr
 			logo_x = bitmap3.Width - bitmap_logo.Width * maskratio / logo_divider - bitmap3.Width / 20;
 			logo_y = bitmap3.Height / 17;
 			graphics.DrawImage(bitmap_logo, logo_x, logo_y, bitmap_logo.Width * maskratio / logo_divider, bitmap_logo.Height * maskratio / logo_divider);
+			graphics.Dispose();
 
 			elapsed = DateTime.Now.Ticks - starttime;
 			elapsed /= 10000;

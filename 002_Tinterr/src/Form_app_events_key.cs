@@ -555,6 +555,7 @@ namespace Tinterr
                 ManagementObjectCollection collection = GetSubprocesses();
 
                 s += "Subprocesses:\t" + collection.Count + Environment.NewLine;
+                collection.Dispose();
 
 
                 MessageBox.Show(s);

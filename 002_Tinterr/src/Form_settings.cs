@@ -186,6 +186,8 @@ namespace Tinterr
             deleted4 = 0;
             deleted6 = 0;
 
+            // A folder that is not there has nothing to clean up.
+            if (!Directory.Exists(folder)) { return; }
             files = Directory.GetFiles(folder, "*" + extension);
             if (files.Length > 0)
             {

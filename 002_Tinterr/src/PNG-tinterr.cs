@@ -435,11 +435,13 @@ namespace Tinterr
                     byte* r3 = (byte*)(void*)bData3.Scan0;
 
                     // The shadow colour is divided by its own luminosity, so multiplying by a
-                    // pixel's luminosity gives that tint at the same brightness.
+                    // pixel's luminosity gives that tint at the same brightness. Black has no
+                    // tint and counts as gray.
                     double blackl = formParent.label_shadowbox.BackColor.R / 255.0;
                     double blackg = formParent.label_shadowbox.BackColor.G / 255.0;
                     double blackb = formParent.label_shadowbox.BackColor.B / 255.0;
                     double countedblacklum = formParent.countLuminosity(blackl, blackg, blackb);
+                    if (countedblacklum == 0) { countedblacklum = blackl = blackg = blackb = 1.0; }
                     blackl /= countedblacklum;
                     blackg /= countedblacklum;
                     blackb /= countedblacklum;
@@ -693,9 +695,8 @@ namespace Tinterr
             {
                 var path = "tinterr-cfg.xml";
                 var reader = new System.Xml.Serialization.XmlSerializer (typeof (Configuration));
-				StreamReader file = new StreamReader (path);
-				cfg = (Configuration) reader.Deserialize(file);
-				file.Close();
+				using (StreamReader file = new StreamReader (path))
+					cfg = (Configuration) reader.Deserialize(file);
 			}
             catch {}
 			return cfg;

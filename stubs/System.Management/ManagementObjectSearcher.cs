@@ -3,7 +3,7 @@
 // "SELECT * FROM Win32_Process WHERE Key=value AND ..." query for real from the running processes
 // in /proc: ParentProcessId is the parent's id, Name the file name of the program, and for a
 // program run by the Mono runtime the file name of the assembly it runs. Only what Tinterr calls is
-// here: the searcher taking the query, Get() and the collection's Count.
+// here: the searcher taking the query, Get() and the collection's Count and Dispose.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -90,7 +90,7 @@ namespace System.Management
         }
     }
 
-    public class ManagementObjectCollection
+    public class ManagementObjectCollection : IDisposable
     {
         public ManagementObjectCollection(int count)
         {
@@ -98,5 +98,10 @@ namespace System.Management
         }
 
         public int Count { get; private set; }
+
+        // The count is read from /proc at once, so there is nothing to release.
+        public void Dispose()
+        {
+        }
     }
 }

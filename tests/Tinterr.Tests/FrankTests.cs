@@ -84,6 +84,15 @@ namespace Tinterr.Tests
             // F with I halves the map; M and T run on the same frames.
             Frank("f0.png", "f1.png", "small.upng", "FIMT");
             Assert.Equal(new Size(64, 48), Load("small.upng").Size);
+
+            // F alone leaves the finest level unsearched: the reliability is that of the levels
+            // searched, as in the halved map.
+            Frank("f0.png", "f1.png", "fast.upng", "F");
+            Frank("f0.png", "f1.png", "fasthalf.upng", "FI");
+            Bitmap fast = Load("fast.upng"), half = Load("fasthalf.upng");
+            for (int y = 0; y < half.Height; y++)
+                for (int x = 0; x < half.Width; x++)
+                    Assert.Equal(half.GetPixel(x, y).A, fast.GetPixel(2 * x, 2 * y).A);
         }
 
         [Fact]
@@ -121,6 +130,18 @@ namespace Tinterr.Tests
             Frank("m01.upng", "m12.upng", "m02.upng");
             Frank("m02.upng", "mask0.png", "out.png");
             Assert.Equal(RightEdge(Load("mask0.png")) + 6, RightEdge(Load("out.png")));
+
+            // A pan: every pixel comes from 8 px to the right. Chained, the left edge takes the
+            // offset of the first column.
+            Bitmap pan = new Bitmap(Frames.Width, Frames.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            for (int y = 0; y < Frames.Height; y++)
+                for (int x = 0; x < Frames.Width; x++)
+                    pan.SetPixel(x, y, Color.FromArgb(255 << 24 | 8 << 12));
+            Frames.Save(pan, Path.Combine(dir, "pan.upng"));
+            Frank("pan.upng", "pan.upng", "pan2.upng");
+            Bitmap chained = Load("pan2.upng");
+            Assert.Equal(16, OffsetX(chained, 0, 0));
+            Assert.Equal(16, OffsetX(chained, Frames.Width - 1, Frames.Height - 1));
         }
 
         [Fact]

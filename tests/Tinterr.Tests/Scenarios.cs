@@ -56,6 +56,9 @@ namespace Tinterr.Tests
             App.WithDialog(none.Start, dialog =>
             {
                 titles += dialog.Text + ";";
+                // Its folders are not made yet: the clean-up has nothing to do.
+                if (dialog.Text == "Settings")
+                    App.Find<Button>(dialog, "button_cleanup4").PerformClick();
                 dialog.DialogResult = DialogResult.Cancel;
             });
             Assert.Contains("Settings;", titles);
@@ -167,6 +170,15 @@ namespace Tinterr.Tests
                 app.Set("b_mousedown", true);
                 app.Set("pickacolour", true);
                 app.Mouse("pictureBox_MouseUp", new Point(21, Frames.Height - 1));
+                Assert.True(App.Same(Blue, app.Control<Label>("label_colorfull").BackColor));
+
+                // With the local and morphed layers hidden no mask is shown: no colour to pick.
+                app.Control<CheckBox>("checkBox_viewMaskLocal").Checked = false;
+                app.Control<CheckBox>("checkBox_viewMaskBlended").Checked = false;
+                Assert.Null(app.Member("bitmap_maskmix"));
+                app.Set("b_mousedown", true);
+                app.Set("pickacolour", true);
+                app.Mouse("pictureBox_MouseUp", new Point(21, 21));
                 Assert.True(App.Same(Blue, app.Control<Label>("label_colorfull").BackColor));
             }
         }
@@ -303,6 +315,12 @@ namespace Tinterr.Tests
                 Color disc = coloured.GetPixel(43, 48), ground = coloured.GetPixel(5, 90);
                 Assert.True(disc.R > disc.G + 40, disc.ToString());
                 Assert.True(ground.R <= ground.G, ground.ToString());     // no mask: no red
+
+                // A black shadow colour has no tint of its own: the disc stays red.
+                app.Control<Label>("label_shadowbox").BackColor = Color.Black;
+                coloured = app.Get<Bitmap>("bitmap_coloured");
+                disc = coloured.GetPixel(43, 48);
+                Assert.True(disc.R > disc.G + 40, disc.ToString());
 
                 app.Key(Keys.X);    // gray layer off: the mask alone
                 Assert.Same(app.Member("bitmap_maskmix"), picture.Image);
@@ -510,6 +528,25 @@ namespace Tinterr.Tests
                 Assert.Equal("ttffi", app.Get<string>("tpngarg"));
                 app.Key(Keys.Home);
                 Assert.Equal(0, app.Control<ComboBox>("comboBox_frametype").SelectedIndex);
+
+                // Ratio 4: a brush of 1 is under one mask pixel, and its stroke is drawn.
+                app.Call("SetActiveColor", Blue);
+                app.Call("SetBrush", 1);
+                app.Drag(10, 40, 30, 40);
+                Assert.True(Painted(app.MaskLocal, 10, 20, Blue));
+
+                // The gray mipmap of a frame 2 px wider than whole blocks: every row of cells
+                // samples the same columns.
+                Bitmap ramp = new Bitmap(130, 16);
+                for (int y = 0; y < ramp.Height; y++)
+                    for (int x = 0; x < ramp.Width; x++)
+                        ramp.SetPixel(x, y, Color.FromArgb(x, x, x));
+                object[] args = { ramp, null };
+                app.Call("GenerateGrayMipmap", args);
+                byte[] mipmap = (byte[])args[1];
+                Assert.Equal(32 * 4, mipmap.Length);
+                for (int i = 0; i < mipmap.Length; i++)
+                    Assert.Equal(mipmap[i % 32], mipmap[i]);
             }
         }
 
