@@ -131,8 +131,8 @@ namespace Tinterr.Tests
             Frank("m02.upng", "mask0.png", "out.png");
             Assert.Equal(RightEdge(Load("mask0.png")) + 6, RightEdge(Load("out.png")));
 
-            // A pan: every pixel comes from 8 px to the right. Chained, the left edge takes the
-            // offset of the first column.
+            // A pan: every pixel comes from 8 px to the right. Chained, the right edge reads the
+            // offset of the last column.
             Bitmap pan = new Bitmap(Frames.Width, Frames.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             for (int y = 0; y < Frames.Height; y++)
                 for (int x = 0; x < Frames.Width; x++)
