@@ -13,7 +13,7 @@ namespace PNG_frank3
         #region Setup
 
         // the options context
-        class PF
+        class Options
         {
             // 0 = PNG->PNG
             // 1 = PNG->PNG using 4 images
@@ -61,7 +61,7 @@ namespace PNG_frank3
             }
         }
 
-        class Constructor
+        class State
         {
             public Size[] tsizes;
 
@@ -70,7 +70,7 @@ namespace PNG_frank3
 
             public int dotter;
             public int mi;
-            public PF options = new PF();
+            public Options options = new Options();
         }
 
         // the "main" function basically, this makes stuff differ and return the best one
@@ -85,7 +85,7 @@ namespace PNG_frank3
 
             public AutoResetEvent[] doneEventA;
 
-            public Constructor state;
+            public State state;
 
             /// <summary>
             /// Processes rows ystart up to but not including yend. Columns 0 and txsize-1 are
@@ -113,7 +113,7 @@ namespace PNG_frank3
                 int m1gmi, m2gmi, m1dmi, m2dmi;
                 int inda, indb;
 
-                xyindex = ystart * txsize * 3;
+                xyindex = ystart * txsize * tdim;
 
                 for (int yx = ystart; yx < yend; ++yx)
                 {
@@ -136,7 +136,7 @@ namespace PNG_frank3
                             x = xy >> 1;
                             y = yx >> 1;
 
-                            mindex = (x + y * xyspan) * 3 + 2;
+                            mindex = (x + y * xyspan) * tdim + 2;
                             cr = tmib[mindex];
                             if (cr > 500)
                             {
@@ -236,7 +236,7 @@ namespace PNG_frank3
                                         // 0 for the centre, so a candidate prefers to claim its
                                         // own pixel.
                                         addrel = (w * w + c * c) * 2;
-                                        mindex = ((xy + w + wy * txsize) * 3);
+                                        mindex = ((xy + w + wy * txsize) * tdim);
 
                                         // A strict less-than keeps the first candidate found among
                                         // equal costs.

@@ -234,7 +234,7 @@ namespace PNG_frank3
                             cy = ys - 1;
                         }
                         // Each map stores tdim (3) ints per pixel: dx, dy, and error.
-                        int ind = (cx + cy * xsa[i]) * 3;
+                        int ind = (cx + cy * xsa[i]) * tdim;
                         // A level below the F deviation is not searched and keeps int.MaxValue,
                         // which adds no error.
                         if (tm[i][ind + 2] != int.MaxValue)
@@ -341,7 +341,7 @@ namespace PNG_frank3
             Version version;
             int pixelbytes = 4;
             string fname1 = "", fname2 = "", fname3 = "", fname4 = "", fname5 = "", fname6 = "";
-            bool embedde = false, fBispart = false, fWaitForKeyPress = false;
+            bool embedde = false, fMatchLevels = false, fWaitForKeyPress = false;
             int wx = 0, hx = 0, wy = 0, hy = 0, miplimit;
             int deviation = 0;
             bool output_smaller_image = false;
@@ -520,7 +520,7 @@ namespace PNG_frank3
                 }
                 if (options_switches.Contains("M"))
                 {
-                    fBispart = true;
+                    fMatchLevels = true;
                 }
             }
 
@@ -573,7 +573,7 @@ namespace PNG_frank3
                 // load files
                 try
                 {
-                    Constructor p = new Constructor();
+                    State p = new State();
                     p.options.mode = mode;
                     p.options.miplimit = miplimit;
                     Bitmap input = new Bitmap(1, 1);
@@ -637,7 +637,7 @@ namespace PNG_frank3
                     {
                         Console.WriteLine("Embedd errors:\t" + embedde);
                     }
-                    Console.WriteLine("Match levels:\t" + fBispart);
+                    Console.WriteLine("Match levels:\t" + fMatchLevels);
                     Console.WriteLine("Fast:    \t" + deviation);
                     Console.WriteLine("Top level:\t" + topmiplevel);
                     Console.WriteLine("CPU cores:\t" + (Environment.ProcessorCount));
@@ -719,7 +719,7 @@ namespace PNG_frank3
                         {
                             wx = tw;
                             wy = th;
-                            tmi[0] = new int[wx * wy * 3];
+                            tmi[0] = new int[wx * wy * tdim];
                             p.tsizes[0] = new Size(wx, wy);
                         }
 
@@ -747,7 +747,7 @@ namespace PNG_frank3
 
                                 // The second map is decoded into tint. The composing branch later
                                 // adds it to the first map.
-                                tint = new int[wx * wy * 3];
+                                tint = new int[wx * wy * tdim];
                                 TPNG_Decompress(ref tpngdi, ref tint);
                             }
                             catch (System.Exception err)
@@ -763,16 +763,16 @@ namespace PNG_frank3
                     }
                     else // read images to memory
                     {
-                        Bitmap nosou = new Bitmap(1, 1);
-                        Bitmap nodet = new Bitmap(1, 1);
+                        Bitmap inputdepth = new Bitmap(1, 1);
+                        Bitmap targetdepth = new Bitmap(1, 1);
 
                         // if UPNG
                         if (p.options.mode == 6 || p.options.mode == 7)
                         {
                             try
                             {
-                                nosou = new Bitmap(fname3);
-                                nodet = new Bitmap(fname4);
+                                inputdepth = new Bitmap(fname3);
+                                targetdepth = new Bitmap(fname4);
                             }
                             catch (System.Exception err)
                             {
@@ -856,8 +856,8 @@ namespace PNG_frank3
                             }
                             else // UPNG loading mode
                             {
-                                BitmapData inputDataD = nosou.LockBits(rect, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
-                                BitmapData targetDataD = nodet.LockBits(rect, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+                                BitmapData inputDataD = inputdepth.LockBits(rect, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+                                BitmapData targetDataD = targetdepth.LockBits(rect, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
                                 byte* inmapd = (byte*)inputDataD.Scan0;
                                 byte* tarmapd = (byte*)targetDataD.Scan0;
                                 for (int y = 0; y < ysize2; ++y)
@@ -889,8 +889,8 @@ namespace PNG_frank3
                                         tarmapd -= diffstride;
                                     }
                                 }
-                                nodet.UnlockBits(targetDataD);
-                                nosou.UnlockBits(inputDataD);
+                                targetdepth.UnlockBits(targetDataD);
+                                inputdepth.UnlockBits(inputDataD);
                             }
                         }
 
@@ -900,7 +900,7 @@ namespace PNG_frank3
                         t3 = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
                         // Level matching runs on level 0 before the mipmaps are built, so every
                         // smaller level inherits the matched brightness.
-                        if (fBispart)
+                        if (fMatchLevels)
                         {
                             MatchLevels(ref arrg, ref arrb, mipsizes[0]);
                         }
@@ -911,7 +911,7 @@ namespace PNG_frank3
                         p.mipcount = p.options.BuildMipmaps(ref mmb, ref mipsizes);
                         if (p.options.mode >= 6)
                         {
-                            if (fBispart)
+                            if (fMatchLevels)
                             {
                                 MatchLevels(ref arrd, ref arrdb, mipsizes[0]);
                             }
@@ -1218,7 +1218,7 @@ namespace PNG_frank3
                                 {
                                     dy = wy - 1;
                                 }
-                                int ind = (xc + dy * wx) * 3;
+                                int ind = (xc + dy * wx) * tdim;
                                 // C# evaluates the index before the right-hand side, so dx - 1
                                 // here is the slot just assigned.
                                 o[dx++] = tint[dx - 1] + trns[ind];
