@@ -472,7 +472,7 @@ namespace Tinterr {
         void LoadMorphs() 
         {
             DateTime now1 = DateTime.Now;
-            look once = new look { parent = this };
+            MorphLoader once = new MorphLoader { parent = this };
             // There are eleven entries, one per possible slot. Slots that are unused or out of
             // range keep an empty name.
             once.morphnames = new string[] { "", "", "", "", "", "", "", "", "", "", "" };
@@ -480,7 +480,7 @@ namespace Tinterr {
 
             for (int i = 0; i < frank_active; i++) 
             {
-                lookStart each = new lookStart { loader = once };
+                MorphLoaderStart each = new MorphLoaderStart { loader = once };
 #pragma warning disable CS1690 // Accessing a member on a field of a marshal-by-reference class may cause a run-time exception
                 each.safei = i;
 #pragma warning restore CS1690 // Accessing a member on a field of a marshal-by-reference class may cause a run-time exception

@@ -73,7 +73,7 @@ namespace Tinterr
 		}
 
 		/// <summary>
-		/// Fill: paints the area connected to the clicked mask pixel that am() accepts.
+		/// Fill: paints the area connected to the clicked mask pixel that AddMask() accepts.
 		/// </summary>
 		private void ActionFill(int x, int y)
 		{
@@ -81,7 +81,7 @@ namespace Tinterr
 		}
 
 		/// <summary>
-		/// Separate: paints every pixel of the mask that am() accepts, connected to the clicked
+		/// Separate: paints every pixel of the mask that AddMask() accepts, connected to the clicked
 		/// one or not.
 		/// </summary>
 		private void ActionSeparate(int x, int y)
@@ -90,7 +90,7 @@ namespace Tinterr
 		}
 
 		/// <summary>
-		/// Sets the AreaConstraints from the controls and the clicked pixel, then runs am() either
+		/// Sets the AreaConstraints from the controls and the clicked pixel, then runs AddMask() either
 		/// as a flood fill from that pixel or over the whole mask. The shown mask (the mix, or the
 		/// local mask where there is no mix) is compared and blended; the result goes into the
 		/// local mask.
@@ -137,23 +137,23 @@ namespace Tinterr
 
 				if (connected)
 				{
-					am(x, y, ref a);
+					AddMask(x, y, ref a);
 					// Every painted pixel is recorded, so its neighbours are tested in turn until
 					// no recorded point is left.
 					for (int i = 0; i < a.last; i++)
 					{
 						Point p = a.points[i];
-						am(p.X + 1, p.Y, ref a);
-						am(p.X - 1, p.Y, ref a);
-						am(p.X, p.Y + 1, ref a);
-						am(p.X, p.Y - 1, ref a);
+						AddMask(p.X + 1, p.Y, ref a);
+						AddMask(p.X - 1, p.Y, ref a);
+						AddMask(p.X, p.Y + 1, ref a);
+						AddMask(p.X, p.Y - 1, ref a);
 					}
 				}
 				else
 				{
 					for (int py = 0; py < ysizem; py++)
 						for (int px = 0; px < xsizem; px++)
-							am(px, py, ref a);
+							AddMask(px, py, ref a);
 				}
 			}
 			finally

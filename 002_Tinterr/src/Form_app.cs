@@ -525,7 +525,7 @@ namespace Tinterr
 		/// </summary>
 		public int GenerateErrorBlendedBitmap(ref Bitmap[] bitmaps, int bitmask, int bitmapcount, ref Bitmap bitmap3)
 		{
-			ParallelWork context = new ParallelWork();
+			ErrorBlendContext context = new ErrorBlendContext();
 			context.bitmapcount = bitmapcount;
 			context.bitmask = bitmask;
 			int result = 0;
@@ -590,14 +590,14 @@ namespace Tinterr
 			// signalled.
 			context.bData3 = bitmap3.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
 
-			worker2.DoWork += new DoWorkEventHandler(context.frankWork);
-			worker3.DoWork += new DoWorkEventHandler(context.cloneWork);
-			worker4.DoWork += new DoWorkEventHandler(context.lastWork);
+			worker2.DoWork += new DoWorkEventHandler(context.Work2);
+			worker3.DoWork += new DoWorkEventHandler(context.Work3);
+			worker4.DoWork += new DoWorkEventHandler(context.Work4);
 			worker2.RunWorkerAsync();
 			worker3.RunWorkerAsync();
 			worker4.RunWorkerAsync();
 			// This thread handles the first quarter of the rows while the workers run.
-			errors = context.clonedCalc(0, context.ysize / 4);
+			errors = context.BlendRows(0, context.ysize / 4);
 			// All three events must be signalled before the error totals are summed and the bits
 			// unlocked. Unlocking early would leave the workers writing into released memory.
 			context.doneEvent2.WaitOne();
@@ -632,7 +632,7 @@ namespace Tinterr
 		/// </summary>
 		public int GenerateColorizedBitmap(Bitmap bitmap1, Bitmap bitmap2, Bitmap bitmap3, double perc = 1d)
 		{
-			parAtomizerData context = new parAtomizerData();
+			ColorizeContext context = new ColorizeContext();
 			context.formParent = this;
 			context.perc = perc;
 			int result = 0;
@@ -720,14 +720,14 @@ namespace Tinterr
 				context.dsaturation = (double)numericUpDown_blendsaturation.Value / 100d;
 				context.dcurve = (double)numericUpDown_blendcurve.Value / 100d;
 
-				worker2.DoWork += new DoWorkEventHandler(context.WorkSalazar2);
-				worker3.DoWork += new DoWorkEventHandler(context.WorkSalazar3);
-				worker4.DoWork += new DoWorkEventHandler(context.WorkSalazar4);
+				worker2.DoWork += new DoWorkEventHandler(context.Work2);
+				worker3.DoWork += new DoWorkEventHandler(context.Work3);
+				worker4.DoWork += new DoWorkEventHandler(context.Work4);
 				worker2.RunWorkerAsync();
 				worker3.RunWorkerAsync();
 				worker4.RunWorkerAsync();
 				// This thread handles the first quarter of the updated rows while the workers run.
-				context.WorkSalazar2(0, context.rectupdate1.Height / 4);
+				context.ColorizeRows(0, context.rectupdate1.Height / 4);
 				context.doneEvent2.WaitOne();
 				context.doneEvent3.WaitOne();
 				context.doneEvent4.WaitOne();

@@ -40,7 +40,7 @@ namespace Tinterr
 		static int maskratio = 2;
 		static string sratio = "-" + maskratio.ToString();
 
-		void am(int cx, int cy, ref AreaConstraints a) // Add mask.
+		void AddMask(int cx, int cy, ref AreaConstraints a)
 		{
 			if (cx < 0 || cx >= xsizem || cy < 0 || cy >= ysizem)
 				return;
@@ -186,7 +186,7 @@ namespace Tinterr
 			}
 		}
 
-		class look
+		class MorphLoader
 		{
 			public Form_app parent;
 			public string[] morphnames;
@@ -224,10 +224,10 @@ namespace Tinterr
 
 		}
 
-		class lookStart
+		class MorphLoaderStart
 		{
 			public int safei;
-			public look loader;
+			public MorphLoader loader;
 
 			public void Start()
 			{
@@ -235,7 +235,7 @@ namespace Tinterr
 			}
 		}
 
-		class ParallelWork
+		class ErrorBlendContext
 		{
 			public int bitmapcount;
 			public int bitmask;
@@ -252,7 +252,7 @@ namespace Tinterr
             public System.Drawing.Imaging.BitmapData[] bDatas;
             public System.Drawing.Imaging.BitmapData bData3;
 
-            public long clonedCalc(int y1, int y2)
+            public long BlendRows(int y1, int y2)
             {
                 long err = 0;
 
@@ -381,35 +381,35 @@ namespace Tinterr
             /// The three workers take rows from ysize/4 to ysize in quarters. The events are set in
             /// finally, so a waiter is released even if the work throws.
             /// </summary>
-            public void frankWork(Object sender, DoWorkEventArgs args)
+            public void Work2(Object sender, DoWorkEventArgs args)
             {
                 try
                 {
-                    err2 = clonedCalc((ysize / 4), (ysize / 2));
+                    err2 = BlendRows((ysize / 4), (ysize / 2));
                 }
                 finally { doneEvent2.Set(); }
             }
 
-            public void cloneWork(Object sender, DoWorkEventArgs args)
+            public void Work3(Object sender, DoWorkEventArgs args)
             {
                 try
                 {
-                    err3 = clonedCalc((ysize / 2), (ysize * 3 / 4));
+                    err3 = BlendRows((ysize / 2), (ysize * 3 / 4));
                 }
                 finally { doneEvent3.Set(); }
             }
 
-            public void lastWork(Object sender, DoWorkEventArgs args)
+            public void Work4(Object sender, DoWorkEventArgs args)
             {
                 try
                 {
-                    err4 = clonedCalc((ysize * 3 / 4), ysize);
+                    err4 = BlendRows((ysize * 3 / 4), ysize);
                 }
                 finally { doneEvent4.Set(); }
             }
         }
 
-        class parAtomizerData
+        class ColorizeContext
         {
             public Form_app formParent;
 
@@ -425,7 +425,7 @@ namespace Tinterr
             public System.Drawing.Imaging.BitmapData bData3;
             public double dcurve, dsaturation;
 
-            public void WorkSalazar2(int y1, int y2)
+            public void ColorizeRows(int y1, int y2)
             {
                 unsafe
                 {
@@ -572,29 +572,29 @@ namespace Tinterr
             /// The three handlers split the rectangle height into quarters two to four; rows in the
             /// first quarter are not touched by them. Each sets its event in finally.
             /// </summary>
-            public void WorkSalazar2(object sender, DoWorkEventArgs args)
+            public void Work2(object sender, DoWorkEventArgs args)
             {
                 try
                 {
-                    WorkSalazar2(rectupdate1.Height * 1 / 4, rectupdate1.Height * 2 / 4);
+                    ColorizeRows(rectupdate1.Height * 1 / 4, rectupdate1.Height * 2 / 4);
                 }
                 finally { doneEvent2.Set(); }
             }
 
-            public void WorkSalazar3(object sender, DoWorkEventArgs args)
+            public void Work3(object sender, DoWorkEventArgs args)
             {
                 try
                 {
-                    WorkSalazar2(rectupdate1.Height * 2 / 4, rectupdate1.Height * 3 / 4);
+                    ColorizeRows(rectupdate1.Height * 2 / 4, rectupdate1.Height * 3 / 4);
                 }
                 finally { doneEvent3.Set(); }
             }
 
-            public void WorkSalazar4(object sender, DoWorkEventArgs args)
+            public void Work4(object sender, DoWorkEventArgs args)
             {
                 try
                 {
-                    WorkSalazar2(rectupdate1.Height * 3 / 4, rectupdate1.Height * 4 / 4);
+                    ColorizeRows(rectupdate1.Height * 3 / 4, rectupdate1.Height * 4 / 4);
                 }
                 finally { doneEvent4.Set(); }
             }
