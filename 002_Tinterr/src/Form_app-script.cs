@@ -195,7 +195,7 @@ namespace Tinterr {
                     // Frames of type 0 (keyframes) are never used as translation targets. Only
                     // partial and generated frames get a TPNG from startpos.
                     if (pos < file_gray_array.Length)
-                        if (file_frametype_array[pos] != 0)
+                        if (file_frametype_array[pos] != Const.FRAME_KEY)
                             if (GenerateTPNG(file_gray_array[startpos], file_gray_array[pos])) {
                                 SetTranslationMessage("TPNG " + file_gray_array[startpos] + " to " + file_gray_array[pos] + " generated.");
                                 count++;
@@ -223,7 +223,7 @@ namespace Tinterr {
                 int pos = startpos - 1, dir = -1;
                 while (pos >= 0 && (dir > 0 || file_frametype_array[pos] >= breakvalue)) {
                     if (pos < file_gray_array.Length)
-                        if (file_frametype_array[pos] != 0)
+                        if (file_frametype_array[pos] != Const.FRAME_KEY)
                             if (GenerateTPNG(file_gray_array[startpos], file_gray_array[pos])) {
                                 SetTranslationMessage("TPNG " + file_gray_array[startpos] + " to " + file_gray_array[pos] + " generated.");
                                 count++;
@@ -261,26 +261,26 @@ namespace Tinterr {
             if (forceframe >= 0)
                 keyframe_ids[0] = forceframe;
             else
-                keyframe_ids[0] = FindFrameOfType(0, targetpos, -1, true);
-            keyframe_ids[1] = FindFrameOfType(0, targetpos, 1, true);
-            keyframe_ids[2] = FindFrameOfType(1, targetpos, -1, true);
-            keyframe_ids[3] = FindFrameOfType(1, targetpos, 1, true);
+                keyframe_ids[0] = FindFrameOfType(Const.FRAME_KEY, targetpos, -1, true);
+            keyframe_ids[1] = FindFrameOfType(Const.FRAME_KEY, targetpos, 1, true);
+            keyframe_ids[2] = FindFrameOfType(Const.FRAME_PART, targetpos, -1, true);
+            keyframe_ids[3] = FindFrameOfType(Const.FRAME_PART, targetpos, 1, true);
 
             if (comboBox_keyframesources.SelectedIndex == 0) {
                 // In normal mode, each further slot is the next keyframe beyond the previous
                 // slot's keyframe. A -1 from the search leaves the later slots unset.
                 if (keyframe_ids[0] >= 0)
-                    keyframe_ids[4] = FindFrameOfType(0, keyframe_ids[0], -1, true);
+                    keyframe_ids[4] = FindFrameOfType(Const.FRAME_KEY, keyframe_ids[0], -1, true);
                 if (keyframe_ids[1] >= 0)
-                    keyframe_ids[5] = FindFrameOfType(0, keyframe_ids[1], 1, true);
+                    keyframe_ids[5] = FindFrameOfType(Const.FRAME_KEY, keyframe_ids[1], 1, true);
                 if (keyframe_ids[4] >= 0)
-                    keyframe_ids[6] = FindFrameOfType(0, keyframe_ids[4], -1, true);
+                    keyframe_ids[6] = FindFrameOfType(Const.FRAME_KEY, keyframe_ids[4], -1, true);
                 if (keyframe_ids[5] >= 0)
-                    keyframe_ids[7] = FindFrameOfType(0, keyframe_ids[5], 1, true);
+                    keyframe_ids[7] = FindFrameOfType(Const.FRAME_KEY, keyframe_ids[5], 1, true);
                 if (keyframe_ids[6] >= 0)
-                    keyframe_ids[8] = FindFrameOfType(0, keyframe_ids[6], -1, true);
+                    keyframe_ids[8] = FindFrameOfType(Const.FRAME_KEY, keyframe_ids[6], -1, true);
                 if (keyframe_ids[7] >= 0)
-                    keyframe_ids[9] = FindFrameOfType(0, keyframe_ids[7], 1, true);
+                    keyframe_ids[9] = FindFrameOfType(Const.FRAME_KEY, keyframe_ids[7], 1, true);
             }
             else { // Use "strict" mode:
 				// Strict mode does not search further keyframes. It places midpoints between the
@@ -521,17 +521,17 @@ namespace Tinterr {
         }
         
         private void comboBox_frametype_SelectionChangeCommitted(object sender, EventArgs e) {
-            if (this.comboBox_frametype.SelectedIndex == 0) // Set to KEYFRAME
+            if (this.comboBox_frametype.SelectedIndex == Const.FRAME_KEY) // Set to KEYFRAME
             {
                 AddInfoCommon("Frame #" + this.position.ToString() + " " + file_gray_array[this.position] + " set to keyframe.", false);
                 ConvertFrameToKeyframe();
             }
-            else if (this.comboBox_frametype.SelectedIndex == 1) // Set to PARTIAL KEYFRAME
+            else if (this.comboBox_frametype.SelectedIndex == Const.FRAME_PART) // Set to PARTIAL KEYFRAME
             {
                 AddInfoCommon("Frame #" + this.position.ToString() + " " + file_gray_array[this.position] + " set to partial keyframe.", false);
                 ConvertFrameToPartialKeyframe();
             }
-            else if (this.comboBox_frametype.SelectedIndex == 2) // Set to GENERATED FRAME
+            else if (this.comboBox_frametype.SelectedIndex == Const.FRAME_BLENDED) // Set to GENERATED FRAME
             {
                 AddInfoCommon("Frame #" + this.position.ToString() + " " + file_gray_array[this.position] + " set to generated frame.", false);
 
@@ -550,9 +550,9 @@ namespace Tinterr {
                 // Neighbouring non-keyframes in both directions get their error value reset to -1,
                 // stopping at the nearest keyframes, because their interpolation sources have
                 // changed.
-                for (prevk = this.position - 1; prevk >= 0 && file_frametype_array[prevk] != 0; prevk--)
+                for (prevk = this.position - 1; prevk >= 0 && file_frametype_array[prevk] != Const.FRAME_KEY; prevk--)
                     file_errperpix_array[prevk] = -1;
-                for (prevk = this.position + 1; prevk < file_frametype_array.Length && file_frametype_array[prevk] != 0; prevk++)
+                for (prevk = this.position + 1; prevk < file_frametype_array.Length && file_frametype_array[prevk] != Const.FRAME_KEY; prevk++)
                     file_errperpix_array[prevk] = -1;
                 this.SetPos(this.position, true);
             }
@@ -582,7 +582,7 @@ namespace Tinterr {
             // Translations from the new keyframe are generated in the background unless a dissolve
             // is running.
             if (!this.dissolve_in_progress)
-                this.GenerateTPNGsFrom(this.position, 0);
+                this.GenerateTPNGsFrom(this.position, Const.FRAME_KEY);
 
             this.SetChanges(this.changes + 1);
             this.SaveMasterImage();
@@ -597,8 +597,8 @@ namespace Tinterr {
             if (this.bitmap_masklocal != null)
             {
                 form_logframes.AddEntry("Converting keyframe to partial");
-                this.comboBox_frametype.SelectedIndex = 1;
-                this.file_frametype_array[this.position] = 1;
+                this.comboBox_frametype.SelectedIndex = Const.FRAME_PART;
+                this.file_frametype_array[this.position] = Const.FRAME_PART;
                 this.SetChanges(this.changes + 1);
                 SaveMasterImage();
                 this.SetPos(this.position, true);
@@ -609,12 +609,12 @@ namespace Tinterr {
                 form_logframes.AddEntry("Converting generated to partial");
                 this.bitmap_masklocal = new Bitmap(xsizem, ysizem, bitmap_gray.PixelFormat);
             }
-            this.comboBox_frametype.SelectedIndex = 1;
-            this.file_frametype_array[this.position] = 1;
+            this.comboBox_frametype.SelectedIndex = Const.FRAME_PART;
+            this.file_frametype_array[this.position] = Const.FRAME_PART;
             this.UpdateTimeline();
 
             // breakvalue 1 stops the walks at keyframes and at other partial keyframes.
-            this.GenerateTPNGsFrom(this.position, 1); // Generates only from keyframes onward.
+            this.GenerateTPNGsFrom(this.position, Const.FRAME_PART); // Generates only from keyframes onward.
         }
         void RemoveLocalMaskFile(bool deleteallsimilar) {
             // Without deleteallsimilar, any master file starting with the frame name is moved.

@@ -124,20 +124,20 @@ namespace Tinterr
 			comboBox_usedepth.Items.Add("Use depth 1:2");
 			comboBox_usedepth.Items.Add("Use depth 1:4");
 			// This default is overwritten later by conf.usedepth.
-			comboBox_usedepth.SelectedIndex = 3;
+			comboBox_usedepth.SelectedIndex = INPUT_WEIGHT_BALANCED;
 			comboBox_toolsource.Items.Add("Gray");
 			comboBox_toolsource.Items.Add("Mask");
 			comboBox_toolsource.Items.Add("Both");
-			comboBox_toolsource.SelectedIndex = 1;
+			comboBox_toolsource.SelectedIndex = TOOLSOURCE_MASK;
 			comboBox_frametype.Items.Add(FRAMETEXT_KEY);
 			comboBox_frametype.Items.Add(FRAMETEXT_PART);
 			comboBox_frametype.Items.Add(FRAMETEXT_BLENDED);
-			comboBox_frametype.SelectedIndex = 0;
+			comboBox_frametype.SelectedIndex = Const.FRAME_KEY;
 			comboBox_tool.Items.Add("Brush");
 			comboBox_tool.Items.Add("Eraser");
 			comboBox_tool.Items.Add("Fill");
 			comboBox_tool.Items.Add("Separate");
-			comboBox_tool.SelectedIndex = 0;
+			comboBox_tool.SelectedIndex = TOOL_BRUSH;
 
 			// sliders
 			numericUpDown_tolerance.Value = 5;
@@ -209,12 +209,12 @@ namespace Tinterr
 			comboBox_method.Items.Add(METHODTEXT_BESTMATCH);
 			comboBox_method.Items.Add(METHODTEXT_ERROR);
 			// Defaults to best match until the configuration is loaded below.
-			comboBox_method.SelectedIndex = 2;
+			comboBox_method.SelectedIndex = METHOD_BESTMATCH;
 			comboBox_blur.Items.Add(FXTEXT_NO);
 			comboBox_blur.Items.Add(FXTEXT_CLASSIC);
 			comboBox_blur.Items.Add(FXTEXT_UPSCALE_BL);
 			comboBox_blur.Items.Add(FXTEXT_UPSCALE_BC);
-			comboBox_blur.SelectedIndex = 0;
+			comboBox_blur.SelectedIndex = FXID_NO;
 
 			tabControl_colormode.SelectedTab = this.tabHSL;
 

@@ -29,7 +29,7 @@ namespace Tinterr
             for (int i = 0; i < ngb.Length; i++)
             {
                 int next = thispos + ngb[i];
-                if (next >= 0 && next < file_gray_array.Length && file_frametype_array[next] != 0 && pregenerated_array[next] == 0)
+                if (next >= 0 && next < file_gray_array.Length && file_frametype_array[next] != Const.FRAME_KEY && pregenerated_array[next] == 0)
                 {
                     positions[count++] = thispos + ngb[i];
                 }
@@ -195,7 +195,7 @@ namespace Tinterr
 
             // Index 2 means generated. It is the default until a keyframe (0) or local mask (1) is
             // found below.
-            comboBox_frametype.SelectedIndex = 2;
+            comboBox_frametype.SelectedIndex = Const.FRAME_BLENDED;
 
             string currentfile = file_gray_array[position];
             label_info.Text = "";
@@ -249,11 +249,11 @@ namespace Tinterr
                     bitmap_masklocal.Dispose();
                     bitmap_masklocal = bitmap_temp2;
                     b_critical = true;
-                    comboBox_frametype.SelectedIndex = 0;
+                    comboBox_frametype.SelectedIndex = Const.FRAME_KEY;
                 }
                 else
                 {
-                    comboBox_frametype.SelectedIndex = 0;
+                    comboBox_frametype.SelectedIndex = Const.FRAME_KEY;
                     AddInfoCommon(masklocalname + " Keyframe mask loaded. ", false);
                 }
             }
@@ -292,11 +292,11 @@ namespace Tinterr
                         bitmap_masklocal.Dispose();
                         bitmap_masklocal = bitmap_temp2;
                         b_critical = true;
-                        comboBox_frametype.SelectedIndex = 1;
+                        comboBox_frametype.SelectedIndex = Const.FRAME_PART;
                     }
                     else
                     {
-                        comboBox_frametype.SelectedIndex = 1;
+                        comboBox_frametype.SelectedIndex = Const.FRAME_PART;
                         AddInfoCommon(masklocalname + " Local mask loaded. ", false);
                     }
                 }
@@ -310,7 +310,7 @@ namespace Tinterr
             // During a dissolve, generation and control state are left alone.
             if (!dissolve_in_progress)
             {
-                if (comboBox_frametype.SelectedIndex != 0)
+                if (comboBox_frametype.SelectedIndex != Const.FRAME_KEY)
                 {
                     // Non-keyframes get a generated mix toward this position. Keyframes instead
                     // hide the blending and frank controls.
@@ -379,13 +379,13 @@ namespace Tinterr
                 char c = ' ';
                 if (j >= 0 && j < file_gray_array.Length)
                 {
-                    if (file_frametype_array[j] == 0)
+                    if (file_frametype_array[j] == Const.FRAME_KEY)
                     {
                         c = 'k';
                         timelineitems[timeline_half + i].BackColor = Color.FromArgb(0, 255, 0);
                         toolTip_quick.SetToolTip(timelineitems[timeline_half + i], FRAMETEXT_KEY);
                     }
-                    else if (file_frametype_array[j] == 1)
+                    else if (file_frametype_array[j] == Const.FRAME_PART)
                     {
                         c = 'p';
                         int r = 192;
@@ -449,7 +449,7 @@ namespace Tinterr
             RemoveLocalMaskFile(false);
             if (bitmap_masklocal == null) { return; }
             string suff = "";
-            if (safecopy_frametype == 1) { suff = "p"; }
+            if (safecopy_frametype == Const.FRAME_PART) { suff = "p"; }
             try
             {
                 string path = path_master + "/" + file_gray_array[position] + suff + Form_app.sratio + Form_app.spng;
@@ -522,7 +522,7 @@ namespace Tinterr
             if (reason || !File.Exists(path_blended))
             {
                 // Keyframes save the local mask, and other frames save the blended mix.
-                if (safecopy_frametype == 0)
+                if (safecopy_frametype == Const.FRAME_KEY)
                 {
                     if (bitmap_masklocal == null) { return; }
                     Bitmap bitmap_localcopy = new Bitmap(bitmap_masklocal);
@@ -558,13 +558,13 @@ namespace Tinterr
             // Depth selection maps index 1 to "pp", 2 to "p", 3 to nothing, 4 to "q" and 5 or
             // above to "qq". Any nonzero index also adds "h". This is skipped once the depth map
             // has failed for the frame.
-            if (comboBox_usedepth.SelectedIndex > 0 && !b_depthmap_failed) { if (comboBox_usedepth.SelectedIndex != 3) { if (comboBox_usedepth.SelectedIndex < 3) { if (comboBox_usedepth.SelectedIndex == 2) { args = "p" + args; } else { args = "pp" + args; } } else if (comboBox_usedepth.SelectedIndex == 4) { args = "q" + args; } else { args = "qq" + args; } } args = "h" + args; }
+            if (comboBox_usedepth.SelectedIndex > 0 && !b_depthmap_failed) { if (comboBox_usedepth.SelectedIndex != INPUT_WEIGHT_BALANCED) { if (comboBox_usedepth.SelectedIndex < INPUT_WEIGHT_BALANCED) { if (comboBox_usedepth.SelectedIndex == 2) { args = "p" + args; } else { args = "pp" + args; } } else if (comboBox_usedepth.SelectedIndex == 4) { args = "q" + args; } else { args = "qq" + args; } } args = "h" + args; }
             for (int i = 0; i < tcount; i++) { args += "t"; }
             for (int i = 0; i < fcount; i++) { args += "f"; }
             // Example: matching on, index 2, tcount 1 and fcount 0 give "hpmti".
             args += "i";
             SetCurrentTpngArg(args);
-            if (b_updateview && file_frametype_array != null && file_frametype_array[position] != 0)
+            if (b_updateview && file_frametype_array != null && file_frametype_array[position] != Const.FRAME_KEY)
             {
                 GenerateAllTo(position);
                 UpdateView(3);
@@ -719,7 +719,7 @@ namespace Tinterr
 
         public void GoToKeyframe(int step = 1)
         {
-            int newpos = FindFrameOfType(0, position, step, true);
+            int newpos = FindFrameOfType(Const.FRAME_KEY, position, step, true);
             if (newpos >= 0)
             {
                 SetPos(newpos);
@@ -728,7 +728,7 @@ namespace Tinterr
 
         public void GoToNearestHalfkeyframe(int step = 1)
         {
-            int newpos = FindFrameOfType(1, position, step, false);
+            int newpos = FindFrameOfType(Const.FRAME_PART, position, step, false);
             if (newpos >= 0)
             {
                 SetPos(newpos);

@@ -235,7 +235,7 @@ namespace Tinterr
 				}
 				MouseEventArgs mouseEventArgs = e;
 				Point point2 = this.PictureCoords(new Point(mouseEventArgs.X, mouseEventArgs.Y));
-				if (this.comboBox_tool.SelectedIndex == 0 || this.comboBox_tool.SelectedIndex == 1)
+				if (this.comboBox_tool.SelectedIndex == TOOL_BRUSH || this.comboBox_tool.SelectedIndex == TOOL_ERASER)
 				{
 					// Each segment first restores the changed area from the undo copy, then draws
 					// the line again from the last brush point. The stroke is applied once over
@@ -273,7 +273,7 @@ namespace Tinterr
 				return;
 			}
 			// The eraser has nothing to act on when there is no local mask.
-			if (this.bitmap_masklocal == null && this.comboBox_tool.SelectedIndex == 1)
+			if (this.bitmap_masklocal == null && this.comboBox_tool.SelectedIndex == TOOL_ERASER)
 			{
 				return;
 			}
@@ -310,7 +310,7 @@ namespace Tinterr
 				}
 				return;
 			}
-			if (this.comboBox_frametype.SelectedIndex == 0 && this.comboBox_tool.SelectedIndex == 1)
+			if (this.comboBox_frametype.SelectedIndex == Const.FRAME_KEY && this.comboBox_tool.SelectedIndex == TOOL_ERASER)
 			{
 				this.ConvertFrameToPartialKeyframe();
 			}
@@ -332,7 +332,7 @@ namespace Tinterr
 			}
 			this.undo_changes = this.changes;
 			this.button_undo.Enabled = true;
-			if (this.mipmap_gray == null && (this.comboBox_tool.SelectedIndex == 2 || this.comboBox_tool.SelectedIndex == 3 || this.checkBox_gradientmode.Checked))
+			if (this.mipmap_gray == null && (this.comboBox_tool.SelectedIndex == TOOL_FILL || this.comboBox_tool.SelectedIndex == TOOL_SEPARATE || this.checkBox_gradientmode.Checked))
 			{
 				this.GenerateGrayMipmap(this.bitmap_gray, out this.mipmap_gray);
 			}
@@ -428,7 +428,7 @@ namespace Tinterr
 			}
 			MouseEventArgs e2 = e;
 			Point point4 = this.PictureCoords(new Point(e2.X, e2.Y));
-			if (this.comboBox_tool.SelectedIndex == 0 || this.comboBox_tool.SelectedIndex == 1)
+			if (this.comboBox_tool.SelectedIndex == TOOL_BRUSH || this.comboBox_tool.SelectedIndex == TOOL_ERASER)
 			{
 				this.PlaceBrushToBuffer(point4.X, point4.Y);
 				this.ApplyPaintbuffer(this.comboBox_tool.SelectedIndex);
@@ -446,11 +446,11 @@ namespace Tinterr
 				this.last_action_y1 = point4.Y;
 				this.PaintbufferClear();
 			}
-			else if (this.comboBox_tool.SelectedIndex == 2)
+			else if (this.comboBox_tool.SelectedIndex == TOOL_FILL)
 			{
 				this.ActionFill(point4.X, point4.Y);
 			}
-			else if (this.comboBox_tool.SelectedIndex == 3)
+			else if (this.comboBox_tool.SelectedIndex == TOOL_SEPARATE)
 			{
 				this.ActionSeparate(point4.X, point4.Y);
 			}
@@ -764,7 +764,7 @@ namespace Tinterr
 				this.form_logmouse.AddEntry("Ignored double click - dragged");
 				return;
 			}
-			if (this.comboBox_tool.SelectedIndex != 0 && this.comboBox_tool.SelectedIndex != 1)
+			if (this.comboBox_tool.SelectedIndex != TOOL_BRUSH && this.comboBox_tool.SelectedIndex != TOOL_ERASER)
 			{
 				this.form_logmouse.AddEntry("Ignored double click - wrong tool");
 				return;
@@ -1034,7 +1034,7 @@ namespace Tinterr
 		}
 		private void comboBox_tool_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			if (this.comboBox_tool.SelectedIndex == 0 || this.comboBox_tool.SelectedIndex == 1)
+			if (this.comboBox_tool.SelectedIndex == TOOL_BRUSH || this.comboBox_tool.SelectedIndex == TOOL_ERASER)
 			{
 				this.flowLayoutPanel_toolsimple.Visible = true;
 				this.flowLayoutPanel_toolmass.Visible = false;

@@ -226,8 +226,8 @@ namespace Tinterr
             bool retval = false;
             // Dissolve needs a keyframe (type 0) on both sides of the current position; without
             // either it returns false before any form is made.
-            int prev_key_id = FindFrameOfType(0, position, -1, true);
-            int next_key_id = FindFrameOfType(0, position, 1, true);
+            int prev_key_id = FindFrameOfType(Const.FRAME_KEY, position, -1, true);
+            int next_key_id = FindFrameOfType(Const.FRAME_KEY, position, 1, true);
             if (prev_key_id < 0 || next_key_id < 0)
                 return retval; //nemůžeme blendnout
 
@@ -263,7 +263,7 @@ namespace Tinterr
                     retval = true;
                     if (!form_dissolve.checkBox_wholerange.Checked)
                     {
-                        comboBox_frametype.SelectedIndex = 0;
+                        comboBox_frametype.SelectedIndex = Const.FRAME_KEY;
                         ConvertFrameToKeyframe();
                         UpdateTimeline();
                     }
@@ -310,7 +310,7 @@ namespace Tinterr
                             // preview, so both use the same sign rule.
                             GenerateBlendedBitmapWithOffsets(bitmap_maskkeyprev, bitmap_maskkeynext, bitmap_maskmix, percentdouble, offsetx1_d, -offsety1_d, offsetx2_d, -offsety2_d);
 
-                            comboBox_frametype.SelectedIndex = 0;
+                            comboBox_frametype.SelectedIndex = Const.FRAME_KEY;
                             ConvertFrameToKeyframe();
                             SaveMasterImage();
                         }
@@ -580,10 +580,10 @@ namespace Tinterr
                     changes++;
                     // Pasting into a frame set to type 2 turns it into type 1 in both the combo
                     // box and the array.
-                    if (comboBox_frametype.SelectedIndex == 2) // pokud vkládáme do masky jakou máme dopředu nastavenou že chceme malovat mix..
+                    if (comboBox_frametype.SelectedIndex == Const.FRAME_BLENDED) // pokud vkládáme do masky jakou máme dopředu nastavenou že chceme malovat mix..
                     {
-                        comboBox_frametype.SelectedIndex = 1; //...nastavíme typ framu na masterframe.
-                        file_frametype_array[position] = 1;
+                        comboBox_frametype.SelectedIndex = Const.FRAME_PART; //...nastavíme typ framu na masterframe.
+                        file_frametype_array[position] = Const.FRAME_PART;
                         UpdateTimeline();
                     }
                     // UpdateView(2) is used so the changes counter just raised is kept.
@@ -867,10 +867,10 @@ namespace Tinterr
                         float errb0 = limit * 100f / mipmap_gray.Length;
                         AddInfoCommon("Clipboard partialy pasted: " + limit + " of " + mipmap_gray.Length + " pixels (" + errb0.ToString("0.00") + " %) (T " + now.X + "x" + now.Y + ")");
                         changes++;
-                        if (comboBox_frametype.SelectedIndex == 2) // pokud vkládáme do masky jakou máme dopředu nastavenou že chceme malovat mix..
+                        if (comboBox_frametype.SelectedIndex == Const.FRAME_BLENDED) // pokud vkládáme do masky jakou máme dopředu nastavenou že chceme malovat mix..
                         {
-                            comboBox_frametype.SelectedIndex = 1; //...nastavíme typ framu na masterframe.
-                            file_frametype_array[position] = 1;
+                            comboBox_frametype.SelectedIndex = Const.FRAME_PART; //...nastavíme typ framu na masterframe.
+                            file_frametype_array[position] = Const.FRAME_PART;
                             UpdateTimeline();
                         }
                         UpdateView(2); // hack protože UpdateView(1) se vynuluje changes...
@@ -894,7 +894,7 @@ namespace Tinterr
         {
             // Morph needs the current frame to be something other than a keyframe and the
             // clipboard source to be a keyframe.
-            if (file_frametype_array[position] != 0 && clipboard_id >= 0 && file_frametype_array[clipboard_id] == 0)
+            if (file_frametype_array[position] != Const.FRAME_KEY && clipboard_id >= 0 && file_frametype_array[clipboard_id] == Const.FRAME_KEY)
             {
                 AddInfoCommon("Pasting morph from #" + clipboard_id + " " + file_gray_array[clipboard_id]);
                 GenerateAllTo(position, clipboard_id);

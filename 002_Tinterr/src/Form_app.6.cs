@@ -197,7 +197,7 @@ public partial class Form_app : Form
 	private void comboBox_frametype_SelectedIndexChanged(object sender, EventArgs e)
 		{
 		safecopy_frametype = comboBox_frametype.SelectedIndex;
-		if (comboBox_frametype.SelectedIndex == 2)
+		if (comboBox_frametype.SelectedIndex == Const.FRAME_BLENDED)
 			{
 			button_adjust.Enabled = false;
 			}

@@ -666,19 +666,19 @@ namespace Tinterr
 				// The indices match the FXID constants: 1 blurs the mask, 2 is bilinear upscale, 3
 				// is bicubic upscale. The upscale modes only apply when the mask is smaller than
 				// the grey image.
-				if (comboBox_blur.SelectedIndex == 1)
+				if (comboBox_blur.SelectedIndex == FXID_CLASSIC)
 				{
 					bitmap_mask = new Bitmap(bitmap2);
 					GenerateBlurredBitmap(bitmap2, bitmap_mask);
 				}
-				else if (comboBox_blur.SelectedIndex == 2 && maskratio > 1)
+				else if (comboBox_blur.SelectedIndex == FXID_UPSCALE_BL && maskratio > 1)
 				{
 					// The upscaled mask matches the grey size, so mask pixels now map 1:1 to grey
 					// pixels.
 					bitmap_mask = new Bitmap(bitmap2, width1, height1);
 					context.localratio = 1;
 				}
-				else if (comboBox_blur.SelectedIndex == 3 && maskratio > 1)
+				else if (comboBox_blur.SelectedIndex == FXID_UPSCALE_BC && maskratio > 1)
 				{
 					bitmap_mask = new Bitmap(width1, height1);
 					using (Graphics graphics_mask = Graphics.FromImage(bitmap_mask))

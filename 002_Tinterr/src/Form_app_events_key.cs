@@ -583,7 +583,7 @@ namespace Tinterr
                 // K, Shift+P and Shift+Delete set the frame type to 0, 1 and 2. The commit handler
                 // is called by hand because setting SelectedIndex in code does not raise
                 // SelectionChangeCommitted.
-                comboBox_frametype.SelectedIndex = 0;
+                comboBox_frametype.SelectedIndex = Const.FRAME_KEY;
                 EventArgs em = new EventArgs();
                 comboBox_frametype_SelectionChangeCommitted(comboBox_frametype, em);
 
@@ -591,7 +591,7 @@ namespace Tinterr
             }
             else if (keyData == (Keys.P | Keys.Shift))
             {
-                comboBox_frametype.SelectedIndex = 1;
+                comboBox_frametype.SelectedIndex = Const.FRAME_PART;
                 EventArgs em = new EventArgs();
                 comboBox_frametype_SelectionChangeCommitted(comboBox_frametype, em);
                 return true;
@@ -599,7 +599,7 @@ namespace Tinterr
             else if (keyData == (Keys.RButton | Keys.MButton | Keys.Back | Keys.Space | Keys.Shift))
             {
 
-                comboBox_frametype.SelectedIndex = 2;
+                comboBox_frametype.SelectedIndex = Const.FRAME_BLENDED;
                 EventArgs em = new EventArgs();
                 comboBox_frametype_SelectionChangeCommitted(comboBox_frametype, em);
                 return true;
@@ -610,7 +610,7 @@ namespace Tinterr
                 // H toggles the depth mode between index 0 and index 3.
                 if (comboBox_usedepth.SelectedIndex == 0)
                 {
-                    comboBox_usedepth.SelectedIndex = 3;
+                    comboBox_usedepth.SelectedIndex = INPUT_WEIGHT_BALANCED;
                 }
                 else
                 {
@@ -649,7 +649,7 @@ namespace Tinterr
                 {
                     conf.tcount = 0;
                     SetTcount(conf.tcount);
-                    comboBox_usedepth.SelectedIndex = 3;
+                    comboBox_usedepth.SelectedIndex = INPUT_WEIGHT_BALANCED;
                     checkBox_matchlevels.Checked = true;
                 }
 
@@ -675,7 +675,7 @@ namespace Tinterr
             }
             else if (keyData == Keys.B)
             {
-                comboBox_tool.SelectedIndex = 0;
+                comboBox_tool.SelectedIndex = TOOL_BRUSH;
 
                 return true;
             }
@@ -689,20 +689,20 @@ namespace Tinterr
             }
             else if (keyData == (Keys.R))
             {
-                comboBox_tool.SelectedIndex = 1;
+                comboBox_tool.SelectedIndex = TOOL_ERASER;
 
                 return true;
             }
             else if (keyData == (Keys.F))
             {
 
-                comboBox_tool.SelectedIndex = 2;
+                comboBox_tool.SelectedIndex = TOOL_FILL;
 
                 return true;
             }
             else if (keyData == (Keys.S))
             {
-                comboBox_tool.SelectedIndex = 3;
+                comboBox_tool.SelectedIndex = TOOL_SEPARATE;
 
                 return true;
             }

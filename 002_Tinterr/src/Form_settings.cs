@@ -215,7 +215,7 @@ namespace Tinterr
                         a = app.FindFrameByName(bits[0]);
                         if (a >= 0)
                         {
-                            if (app.file_frametype_array[a] == 0)
+                            if (app.file_frametype_array[a] == Const.FRAME_KEY)
                             {
                                 mustdelete = true;
                             }
@@ -302,31 +302,31 @@ namespace Tinterr
                                 int[] neighbours = { -1, -1, -1, -1, -1, -1, -1, -1, -1, -1 };
 
                                 /* First step neighbourhood */
-                                neighbours[0] = app.FindFrameOfType(0, k, -1, true);
-                                neighbours[1] = app.FindFrameOfType(0, k, +1, true);
-                                neighbours[2] = app.FindFrameOfType(1, k, -1, true);
-                                neighbours[3] = app.FindFrameOfType(1, k, +1, true);
+                                neighbours[0] = app.FindFrameOfType(Const.FRAME_KEY, k, -1, true);
+                                neighbours[1] = app.FindFrameOfType(Const.FRAME_KEY, k, +1, true);
+                                neighbours[2] = app.FindFrameOfType(Const.FRAME_PART, k, -1, true);
+                                neighbours[3] = app.FindFrameOfType(Const.FRAME_PART, k, +1, true);
                                 /* Second step neighbourhood */
                                 if (app.numericUpDown_frankactive.Value > 4)
                                 {
                                     if (neighbours[0] >= 0)
-                                        neighbours[4] = app.FindFrameOfType(0, neighbours[0], -1, true);
+                                        neighbours[4] = app.FindFrameOfType(Const.FRAME_KEY, neighbours[0], -1, true);
                                     if (neighbours[1] >= 0)
-                                        neighbours[5] = app.FindFrameOfType(0, neighbours[1], +1, true);
+                                        neighbours[5] = app.FindFrameOfType(Const.FRAME_KEY, neighbours[1], +1, true);
                                     /* Third step neighbourhood */
                                     if (app.numericUpDown_frankactive.Value > 6)
                                     {
                                         if (neighbours[4] >= 0)
-                                            neighbours[6] = app.FindFrameOfType(0, neighbours[4], -1, true);
+                                            neighbours[6] = app.FindFrameOfType(Const.FRAME_KEY, neighbours[4], -1, true);
                                         if (neighbours[5] >= 0)
-                                            neighbours[7] = app.FindFrameOfType(0, neighbours[5], +1, true);
+                                            neighbours[7] = app.FindFrameOfType(Const.FRAME_KEY, neighbours[5], +1, true);
                                         /* Fourth step neighbourhood */
                                         if (app.numericUpDown_frankactive.Value > 8)
                                         {
                                             if (neighbours[6] >= 0)
-                                                neighbours[8] = app.FindFrameOfType(0, neighbours[6], -1, true);
+                                                neighbours[8] = app.FindFrameOfType(Const.FRAME_KEY, neighbours[6], -1, true);
                                             if (neighbours[7] >= 0)
-                                                neighbours[9] = app.FindFrameOfType(0, neighbours[7], +1, true);
+                                                neighbours[9] = app.FindFrameOfType(Const.FRAME_KEY, neighbours[7], +1, true);
                                         }
                                     }
                                 }

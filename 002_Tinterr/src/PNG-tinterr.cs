@@ -55,7 +55,7 @@ namespace Tinterr
 
 				int wei2 = 255;
 
-				if (a.toolsource != 1) //1 compares colour only.
+				if (a.toolsource != TOOLSOURCE_MASK) //Mask compares colour only.
 				{
 					int grayvalue = Math.Abs(this.mipmap_gray[indexm] - a.sl);
 					if (a.tolerance > 0)
@@ -80,7 +80,7 @@ namespace Tinterr
 				
 				{
 					wei1 = 255;
-					if (a.toolsource != 0) //0 compares gray only.
+					if (a.toolsource != TOOLSOURCE_GRAY) //Gray compares gray only.
 					{
 						int y = ((Math.Abs(a.pixPointerMix[indexm * 4 + 2] - a.sr) +
 									 Math.Abs(a.pixPointerMix[indexm * 4 + 1] - a.sg) +
@@ -290,7 +290,7 @@ namespace Tinterr
                             // Every mix starts from neutral gray 128 with a base weight. In quad
                             // mode it is 48^4 = 5308416, so a hint needs alpha above 48 to
                             // outweigh the gray.
-                            if (method == 3)
+                            if (method == METHOD_ERROR)
                             {
                                 effectiveness = 48;
                                 effectiveness *= effectiveness;
@@ -320,12 +320,12 @@ namespace Tinterr
 
                                 switch (method)
                                 {
-                                    case 0: //weighted
+                                    case METHOD_AVERAGE: //weighted
                                         break;
-                                    case 1: //weekly weighted
+                                    case METHOD_DISTANCE: //weekly weighted
                                         effectiveness *= distance_weights[i];
                                         break;
-                                    case 2: //majoritarian
+                                    case METHOD_BESTMATCH: //majoritarian
                                         // Majoritarian: a frame whose alpha exceeds the total
                                         // weight so far replaces the whole mix. An equal or lower
                                         // one adds nothing, so ties keep the earlier frame.
