@@ -549,7 +549,7 @@ namespace Tinterr
 			// The whole mask is locked: libgdiplus (Mono) writes a part-locked rectangle back to
 			// the top-left corner too.
 			bitmapData = this.bitmap_masklocal.LockBits(this.rect_mask, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
-			ptr = (byte*)((void*)bitmapData.Scan0);
+			ptr = (byte*)bitmapData.Scan0;
 			for (int i = top; i < bottom; i++)
 			{
 				// Both the bitmap offset and the buffer index pos use full-image coordinates.
@@ -999,13 +999,13 @@ namespace Tinterr
 			BitmapData bitmapData2 = null;
 			long shift = 0L;
 			bitmapData = this.bitmap_masklocal.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
-			ptr = (byte*)((void*)bitmapData.Scan0);
+			ptr = (byte*)bitmapData.Scan0;
 			// A linear shift of (x + y·width) pixels equals the 2D translation, because the bounds
 			// checks keep the source inside the same grid. The copy assumes the stride equals the
 			// width times 4.
 			shift = (long)(translatex + translatey * this.xsizem);
 			bitmapData2 = this.bitmap_undo.LockBits(rect, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
-			ptr2 = (byte*)((void*)bitmapData2.Scan0);
+			ptr2 = (byte*)bitmapData2.Scan0;
 			for (int i = 0; i < this.ysizem; i++)
 			{
 				for (int j = 0; j < this.xsizem; j++)

@@ -386,7 +386,7 @@ namespace Tinterr
             if (bitmap_maskmix == null)
                 bitmap_maskmix = new Bitmap(xsizem, ysizem, bitmap_gray.PixelFormat);
 
-            double percent = (double)(double)form_dissolve.numericUpDown_percentage1.Value / 100;
+            double percent = (double)form_dissolve.numericUpDown_percentage1.Value / 100;
             int offsetx1 = (int)form_dissolve.numericUpDown_offsetx1.Value;
             int offsety1 = (int)form_dissolve.numericUpDown_offsety1.Value;
             int offsetx2 = (int)form_dissolve.numericUpDown_offsetx2.Value;
@@ -820,14 +820,14 @@ namespace Tinterr
                             // byte offset is x * 4 plus y times the stride.
                             bitmapdata = bitmap_masklocal.LockBits(rect_mask, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
 
-                            bitmapdata_ptr = (byte*)(void*)bitmapdata.Scan0;
+                            bitmapdata_ptr = (byte*)bitmapdata.Scan0;
 
                             byte* itr_clip;
 
                             BitmapData bitmapdata_clip = null;
                             bitmapdata_clip = bitmap_clipboard.LockBits(rect_mask, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
 
-                            byte* bitmapdata_clip_ptr = (byte*)(void*)bitmapdata_clip.Scan0;
+                            byte* bitmapdata_clip_ptr = (byte*)bitmapdata_clip.Scan0;
 
                             // Byte shift for the chosen offset in the locked data; it uses the
                             // mask's stride for the clipboard too, which needs both bitmaps to

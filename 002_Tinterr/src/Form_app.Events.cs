@@ -25,8 +25,8 @@ namespace Tinterr
 															PixelFormat.Format32bppArgb);
 			BitmapData bitmapDatab = blurred.LockBits(rect, ImageLockMode.ReadWrite,
 															PixelFormat.Format32bppArgb);
-			byte* scano = (byte*)(void*)bitmapDatao.Scan0;
-			byte* scanb = (byte*)(void*)bitmapDatab.Scan0;
+			byte* scano = (byte*)bitmapDatao.Scan0;
+			byte* scanb = (byte*)bitmapDatab.Scan0;
 			// The row step is width times 4 bytes. This assumes rows have no padding, which holds
 			// for 32bpp data.
 			int stride = xs * 4;
@@ -132,8 +132,8 @@ namespace Tinterr
 			{
 				int scanIndex = y * bitmapDatat.Stride;
 				byte* scant, scand;
-				scant = (byte*)(void*)bitmapDatat.Scan0 + scanIndex;
-				scand = (byte*)(void*)bitmapDatad.Scan0 + scanIndex;
+				scant = (byte*)bitmapDatat.Scan0 + scanIndex;
+				scand = (byte*)bitmapDatad.Scan0 + scanIndex;
 				for (x = 0; x < xs; x++)
 				{
 					int b = *scant++;

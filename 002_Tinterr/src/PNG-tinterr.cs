@@ -266,10 +266,10 @@ namespace Tinterr
                         // Bit i of bitmask selects hint frame i; pointers for unselected frames
                         // are never set or used.
                         if ((bitmask & (1 << i)) > 0)
-                            frpix[i] = (byte*)(void*)bDatas[i].Scan0 + y1 * bDatas[i].Stride;
+                            frpix[i] = (byte*)bDatas[i].Scan0 + y1 * bDatas[i].Stride;
                     }
 
-                    byte* compositionPixel = (byte*)(void*)bData3.Scan0;
+                    byte* compositionPixel = (byte*)bData3.Scan0;
                     compositionPixel += y1 * bData3.Stride;
 
                     for (y = y1; y < y2; y++)
@@ -430,9 +430,9 @@ namespace Tinterr
                 unsafe
                 {
                     int v, x;
-                    byte* r1 = (byte*)(void*)bData1.Scan0;
-                    byte* r2 = (byte*)(void*)bData2.Scan0;
-                    byte* r3 = (byte*)(void*)bData3.Scan0;
+                    byte* r1 = (byte*)bData1.Scan0;
+                    byte* r2 = (byte*)bData2.Scan0;
+                    byte* r3 = (byte*)bData3.Scan0;
 
                     // The shadow colour is divided by its own luminosity, so multiplying by a
                     // pixel's luminosity gives that tint at the same brightness. Black has no
@@ -452,9 +452,9 @@ namespace Tinterr
                         // The hint bitmap is 1/localratio of the frame size. Example: with
                         // localratio 2, frame row 7 reads hint row 3.
                         int tmp2 = ((rectupdate1.Y + v) / localratio) * bData2.Stride + rectupdate1.X / localratio * 4;
-                        r1 = (byte*)(void*)bData1.Scan0 + tmp1;
-                        r2 = (byte*)(void*)bData2.Scan0 + tmp2;
-                        r3 = (byte*)(void*)bData3.Scan0 + tmp1;
+                        r1 = (byte*)bData1.Scan0 + tmp1;
+                        r2 = (byte*)bData2.Scan0 + tmp2;
+                        r3 = (byte*)bData3.Scan0 + tmp1;
                         for (x = 0; x < rectupdate1.Width; x++)
                         {
                             int alph = r2[3];
