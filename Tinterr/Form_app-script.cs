@@ -31,7 +31,7 @@ namespace Tinterr {
             if (x1 > x3 || x2 > x3) {
                 int i_usedepth = -1;
 
-                #region safely access comboboc_usedepth.SelectedIndex from other thread
+                #region safely access comboBox_usedepth.SelectedIndex from other thread
                 // tpngarg is copied to a local variable before the cross-thread Invoke. The
                 // argument string below is then built from that copy, while the output name nt was
                 // built from the field earlier.

@@ -16,17 +16,17 @@ namespace Tinterr
 		/// </summary>
 		private void SetActiveColor(Color c)
 		{
-			Color color = Color.FromArgb((int)this.label_colorbox.BackColor.A, (int)c.R, (int)c.G, (int)c.B);
+			Color color = Color.FromArgb(this.label_colorbox.BackColor.A, c.R, c.G, c.B);
 			this.label_colorbox.BackColor = color;
-			this.label_colorfull.BackColor = Color.FromArgb(255, Convert.ToInt32(c.R), Convert.ToInt32(c.G), Convert.ToInt32(c.B));
-			this.colour_lum = (double)this.countLuminosity(color.R, color.G, color.B);
+			this.label_colorfull.BackColor = Color.FromArgb(255, c.R, c.G, c.B);
+			this.colour_lum = this.countLuminosity(color.R, color.G, color.B);
 			// Saturation is the length of the vector from (L,L,L) to (R,G,B). For example, with
 			// L=100 and RGB (130,100,70) it is sqrt(900+0+900), about 42.4.
-			this.colour_sat = Math.Sqrt((this.colour_lum - (double)color.R) * (this.colour_lum - (double)color.R) + (this.colour_lum - (double)color.G) * (this.colour_lum - (double)color.G) + (this.colour_lum - (double)color.B) * (this.colour_lum - (double)color.B));
-			this.colour_hue = (double)c.GetHue();
-			this.trackBar_red.Value = (int)color.R;
-			this.trackBar_green.Value = (int)color.G;
-			this.trackBar_blue.Value = (int)color.B;
+			this.colour_sat = Math.Sqrt((this.colour_lum - color.R) * (this.colour_lum - color.R) + (this.colour_lum - color.G) * (this.colour_lum - color.G) + (this.colour_lum - color.B) * (this.colour_lum - color.B));
+			this.colour_hue = c.GetHue();
+			this.trackBar_red.Value = color.R;
+			this.trackBar_green.Value = color.G;
+			this.trackBar_blue.Value = color.B;
 			this.trackBar_hue.Value = (int)this.colour_hue;
 			// The trackbars and numeric boxes must accept the cast values. Lightness and hue fit
 			// into bytes and degrees, but the saturation distance can reach about 255*sqrt(3) for
@@ -47,7 +47,7 @@ namespace Tinterr
 		}
 		private void SetActiveOpacity(int opacity)
 		{
-			this.label_colorbox.BackColor = Color.FromArgb(opacity, (int)this.label_colorbox.BackColor.R, (int)this.label_colorbox.BackColor.G, (int)this.label_colorbox.BackColor.B);
+			this.label_colorbox.BackColor = Color.FromArgb(opacity, this.label_colorbox.BackColor.R, this.label_colorbox.BackColor.G, this.label_colorbox.BackColor.B);
 			// Zero is stored in the colour but not shown on the controls. The slider and box show
 			// 255 instead, so they never sit at a zero opacity.
 			if (opacity < 1)
@@ -69,55 +69,54 @@ namespace Tinterr
 			if (this.trackBar_sat.Focused)
 			{
 				c = this.colour_slider_sat;
-				this.colour_lum = (double)this.countLuminosity(c.R, c.G, c.B);
-				this.colour_sat = Math.Sqrt((this.colour_lum - (double)c.R) * (this.colour_lum - (double)c.R) + (this.colour_lum - (double)c.G) * (this.colour_lum - (double)c.G) + (this.colour_lum - (double)c.B) * (this.colour_lum - (double)c.B));
+				this.colour_lum = this.countLuminosity(c.R, c.G, c.B);
+				this.colour_sat = Math.Sqrt((this.colour_lum - c.R) * (this.colour_lum - c.R) + (this.colour_lum - c.G) * (this.colour_lum - c.G) + (this.colour_lum - c.B) * (this.colour_lum - c.B));
 			}
 			// A zero saturation is a pure grey with no direction to scale along. The colour is
 			// passed through unchanged, which also avoids dividing by zero.
 			if (this.colour_sat != 0.0)
 			{
-				double num = (double)c.R - this.colour_lum;
-				double num2 = (double)c.G - this.colour_lum;
-				double num3 = (double)c.B - this.colour_lum;
+				double offr = c.R - this.colour_lum;
+				double offg = c.G - this.colour_lum;
+				double offb = c.B - this.colour_lum;
 				// Each channel's offset is normalised, then multiplied. For example, an offset of
 				// 30 at saturation 42.4, with a target of 21.2, becomes 15.
-				num = num / this.colour_sat * (double)saturation;
-				num2 = num2 / this.colour_sat * (double)saturation;
-				num3 = num3 / this.colour_sat * (double)saturation;
-				double num4 = 0.0;
-				num4 = this.colour_lum + num;
-				if (num4 < 0.0)
+				offr = offr / this.colour_sat * saturation;
+				offg = offg / this.colour_sat * saturation;
+				offb = offb / this.colour_sat * saturation;
+				double channel = this.colour_lum + offr;
+				if (channel < 0.0)
 				{
-					num4 = 0.0;
+					channel = 0.0;
 				}
-				else if (num4 > 255.0)
+				else if (channel > 255.0)
 				{
-					num4 = 255.0;
+					channel = 255.0;
 				}
-				double num5 = num4;
-				num4 = this.colour_lum + num2;
-				if (num4 < 0.0)
+				double red = channel;
+				channel = this.colour_lum + offg;
+				if (channel < 0.0)
 				{
-					num4 = 0.0;
+					channel = 0.0;
 				}
-				else if (num4 > 255.0)
+				else if (channel > 255.0)
 				{
-					num4 = 255.0;
+					channel = 255.0;
 				}
-				double num6 = num4;
-				num4 = this.colour_lum + num3;
-				if (num4 < 0.0)
+				double green = channel;
+				channel = this.colour_lum + offb;
+				if (channel < 0.0)
 				{
-					num4 = 0.0;
+					channel = 0.0;
 				}
-				else if (num4 > 255.0)
+				else if (channel > 255.0)
 				{
-					num4 = 255.0;
+					channel = 255.0;
 				}
-				double num7 = num4;
+				double blue = channel;
 				// The alpha here is 255 only for the moment. SetActiveColor puts back the label's
 				// existing opacity.
-				c = Color.FromArgb(255, (int)num5, (int)num6, (int)num7);
+				c = Color.FromArgb(255, (int)red, (int)green, (int)blue);
 			}
 			this.SetActiveColor(c);
 		}
@@ -125,8 +124,7 @@ namespace Tinterr
 		{
 			if (this.pictureBox.Image != null)
 			{
-				Point location = e.Location;
-				Point point = this.PictureCoords(location);
+				Point point = this.PictureCoords(e.Location);
 				// Wheel up lowers the zoom value and wheel down raises it, around the picture
 				// point under the cursor.
 				if (e.Delta > 0)
@@ -142,8 +140,7 @@ namespace Tinterr
 		}
 		private void pictureBox_MouseMove(object sender, MouseEventArgs e)
 		{
-			Point location = e.Location;
-			Point point = this.PictureCoords(location);
+			Point point = this.PictureCoords(e.Location);
 			string text = "";
 			if (this.imageRatio > 0f)
 			{
@@ -158,27 +155,14 @@ namespace Tinterr
 				Bitmap bitmap = (Bitmap)this.pictureBox.Image;
 				// The image may be larger than the mask grid. The factor maps mask coordinates to
 				// image pixels, assuming the width divides evenly.
-				int num = this.pictureBox.Image.Width / this.xsizem;
-				int x = (int)point.X * num;
-				int y = (int)point.Y * num;
+				int factor = this.pictureBox.Image.Width / this.xsizem;
+				int x = point.X * factor;
+				int y = point.Y * factor;
 				if (x >= 0 && x < this.pictureBox.Image.Width && y >= 0 && y < this.pictureBox.Image.Height)
 				{
 					Color pixel = bitmap.GetPixel(x, y);
-					int value = (int)this.countLuminosity((byte)pixel.R, (byte)pixel.G, (byte)pixel.B);
-					text = string.Concat(new string[]
-					{
-						text,
-						" / ARGB ",
-						pixel.A.ToString(),
-						" ",
-						pixel.R.ToString(),
-						" ",
-						pixel.G.ToString(),
-						" ",
-						pixel.B.ToString(),
-						" / L ",
-						value.ToString()
-					});
+					int value = (int)this.countLuminosity(pixel.R, pixel.G, pixel.B);
+					text += " / ARGB " + pixel.A.ToString() + " " + pixel.R.ToString() + " " + pixel.G.ToString() + " " + pixel.B.ToString() + " / L " + value.ToString();
 				}
 			}
 			this.label_pos.Text = text;
@@ -186,30 +170,30 @@ namespace Tinterr
 			// every move is measured from the last position reached without panning.
 			if (e.Button == MouseButtons.Right || this.holding_space)
 			{
-				int num2 = this.last_right_mouse_x - e.X;
-				int num3 = this.last_right_mouse_y - e.Y;
+				int dx = this.last_right_mouse_x - e.X;
+				int dy = this.last_right_mouse_y - e.Y;
 				// Movements of 4 pixels or less are ignored as jitter.
-				if (Math.Abs(num2) > 4 || Math.Abs(num3) > 4)
+				if (Math.Abs(dx) > 4 || Math.Abs(dy) > 4)
 				{
-					int num4 = this.panel_picture.HorizontalScroll.Value + num2;
-					if (num4 < this.panel_picture.HorizontalScroll.Minimum)
+					int scrollx = this.panel_picture.HorizontalScroll.Value + dx;
+					if (scrollx < this.panel_picture.HorizontalScroll.Minimum)
 					{
-						num4 = this.panel_picture.HorizontalScroll.Minimum;
+						scrollx = this.panel_picture.HorizontalScroll.Minimum;
 					}
-					if (num4 >= this.panel_picture.HorizontalScroll.Maximum)
+					if (scrollx >= this.panel_picture.HorizontalScroll.Maximum)
 					{
-						num4 = this.panel_picture.HorizontalScroll.Maximum;
+						scrollx = this.panel_picture.HorizontalScroll.Maximum;
 					}
-					int num5 = this.panel_picture.VerticalScroll.Value + num3;
-					if (num5 < this.panel_picture.VerticalScroll.Minimum)
+					int scrolly = this.panel_picture.VerticalScroll.Value + dy;
+					if (scrolly < this.panel_picture.VerticalScroll.Minimum)
 					{
-						num5 = this.panel_picture.VerticalScroll.Minimum;
+						scrolly = this.panel_picture.VerticalScroll.Minimum;
 					}
-					if (num5 >= this.panel_picture.VerticalScroll.Maximum)
+					if (scrolly >= this.panel_picture.VerticalScroll.Maximum)
 					{
-						num5 = this.panel_picture.VerticalScroll.Maximum;
+						scrolly = this.panel_picture.VerticalScroll.Maximum;
 					}
-					this.panel_picture.AutoScrollPosition = new Point(num4, num5);
+					this.panel_picture.AutoScrollPosition = new Point(scrollx, scrolly);
 				}
 				return;
 			}
@@ -219,7 +203,7 @@ namespace Tinterr
 			this.last_right_mouse_y = e.Y;
 			// A stroke counts as a drag only after it leaves a 4-pixel dead zone. Once b_dragged
 			// is set it stays a drag until the next mouse down.
-			if (this.b_mousedown && !this.pickacolour && !this.holding_space && !this.holding_ctrl && (Math.Abs(e.X - this.mousedownx) > 4 || Math.Abs(e.Y - this.mousedowny) > 4 || this.b_dragged))
+			if (this.b_mousedown && !this.pickacolour && !this.holding_space && !this.holding_ctrl && (Math.Abs(e.X - this.mousedownx) > dragmin || Math.Abs(e.Y - this.mousedowny) > dragmin || this.b_dragged))
 			{
 				if (!this.b_dragged)
 				{
@@ -233,8 +217,7 @@ namespace Tinterr
 				{
 					return;
 				}
-				MouseEventArgs mouseEventArgs = e;
-				Point point2 = this.PictureCoords(new Point(mouseEventArgs.X, mouseEventArgs.Y));
+				Point point2 = this.PictureCoords(new Point(e.X, e.Y));
 				if (this.comboBox_tool.SelectedIndex == TOOL_BRUSH || this.comboBox_tool.SelectedIndex == TOOL_ERASER)
 				{
 					// Each segment first restores the changed area from the undo copy, then draws
@@ -282,8 +265,7 @@ namespace Tinterr
 			this.mousedowny = e.Y;
 			this.b_dragged = false;
 			this.form_logmouse.AddEntry("Mouse down at " + e.Location.ToString());
-			MouseEventArgs e2 = e;
-			Point point = this.PictureCoords(new Point(e2.X, e2.Y));
+			Point point = this.PictureCoords(new Point(e.X, e.Y));
 			this.last_brush_x = point.X;
 			this.last_brush_y = point.Y;
 			// Ctrl+click only samples the grey level as the first gradient point. It does not
@@ -296,7 +278,7 @@ namespace Tinterr
 				}
 				// The mipmap is indexed row by row with width xsizem. The multiply is done in long
 				// so large images do not overflow it.
-				byte b = (byte)this.mipmap_gray[(int)(point.X + point.Y * (long)this.xsizem)];
+				byte b = this.mipmap_gray[point.X + point.Y * (long)this.xsizem];
 				this.SetGradientPoint1(b);
 				return;
 			}
@@ -340,8 +322,8 @@ namespace Tinterr
 			{
 				// The self-adjust window grows with the brush. For example, brush 9 gives a
 				// half-size of 5, an 11x11 window.
-				int num = 2 + this.brush / 3;
-				this.SelfAdjust(this.last_brush_x - num, this.last_brush_y - num, this.last_brush_x + num, this.last_brush_y + num);
+				int half = 2 + this.brush / 3;
+				this.SelfAdjust(this.last_brush_x - half, this.last_brush_y - half, this.last_brush_x + half, this.last_brush_y + half);
 			}
 			this.PaintbufferInit();
 		}
@@ -372,8 +354,7 @@ namespace Tinterr
 			if (this.pickacolour)
 			{
 				this.pickacolour = false;
-				Point location = e.Location;
-				Point point = this.PictureCoords(location);
+				Point point = this.PictureCoords(e.Location);
 				this.form_logmouse.AddEntry("Colour pick at " + e.Location.ToString());
 				// With no mask shown there is no colour to pick.
 				if (this.bitmap_maskmix != null)
@@ -383,7 +364,7 @@ namespace Tinterr
 				this.label_colorpicked.BackColor = this.label_colorfull.BackColor;
 				if (this.mipmap_gray != null)
 				{
-					byte b2 = (byte)this.mipmap_gray[(int)(point.X + point.Y * (long)this.xsizem)];
+					byte b2 = this.mipmap_gray[point.X + point.Y * (long)this.xsizem];
 					this.SetGradientPoint1(b2);
 				}
 				this.last_palette_item = null;
@@ -392,19 +373,18 @@ namespace Tinterr
 			// Milliseconds. Two releases within 500 ms and 4 pixels count as a double click. The
 			// second is not painted and only updates the click history that the double-click line
 			// uses.
-			long num = DateTime.Now.Ticks / 10000L;
-			if (num - this.last_left_mouse_time < 500L && Math.Abs(e.X - this.last_left_mouse_x) < 4 && Math.Abs(e.Y - this.last_left_mouse_y) < 4)
+			long now = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
+			if (now - this.last_left_mouse_time < 500L && Math.Abs(e.X - this.last_left_mouse_x) < 4 && Math.Abs(e.Y - this.last_left_mouse_y) < 4)
 			{
-				Point last_left_point = this.last_left_point2;
-				this.form_logmouse.AddEntry("Dblclk exception " + last_left_point.ToString());
-				this.last_left_mouse_time = num;
+				this.form_logmouse.AddEntry("Dblclk exception " + this.last_left_point2.ToString());
+				this.last_left_mouse_time = now;
 				this.last_left_point2 = this.last_left_point;
 				this.last_left_mouse_x = e.X;
 				this.last_left_mouse_y = e.Y;
 				this.last_left_point = this.PictureCoords(new Point(this.last_left_mouse_x, this.last_left_mouse_y));
 				return;
 			}
-			if (Math.Abs(e.X - this.mousedownx) > 4 || Math.Abs(e.Y - this.mousedowny) > 4)
+			if (Math.Abs(e.X - this.mousedownx) > dragmin || Math.Abs(e.Y - this.mousedowny) > dragmin)
 			{
 				this.b_dragged = true;
 			}
@@ -426,13 +406,12 @@ namespace Tinterr
 				this.SetChanges(this.changes + 1);
 				return;
 			}
-			MouseEventArgs e2 = e;
-			Point point4 = this.PictureCoords(new Point(e2.X, e2.Y));
+			Point point4 = this.PictureCoords(new Point(e.X, e.Y));
 			if (this.comboBox_tool.SelectedIndex == TOOL_BRUSH || this.comboBox_tool.SelectedIndex == TOOL_ERASER)
 			{
 				this.PlaceBrushToBuffer(point4.X, point4.Y);
 				this.ApplyPaintbuffer(this.comboBox_tool.SelectedIndex);
-				this.last_left_mouse_time = num;
+				this.last_left_mouse_time = now;
 				this.last_left_point2 = this.last_left_point;
 				this.last_left_mouse_x = e.X;
 				this.last_left_mouse_y = e.Y;
@@ -460,31 +439,31 @@ namespace Tinterr
 		/// <summary>
 		/// Linear gradient over the grey level. Levels at or above point1 get cc, and levels at or
 		/// below point2 get cd. For example, with point1 200, point2 100 and level 150, the result
-		/// is half of each. Callers must ensure point1 &gt; point2, otherwise num can be zero.
+		/// is half of each. Callers must ensure point1 &gt; point2, otherwise range can be zero.
 		/// </summary>
 		private void GetGradientColourAt(Color cc, int point1, Color cd, int point2, long pos, ref int r, ref int g, ref int b)
 		{
-			byte b2 = (byte)this.mipmap_gray[pos];
-			if ((int)b2 >= point1)
+			byte level = this.mipmap_gray[pos];
+			if (level >= point1)
 			{
-				r = (int)cc.R;
-				g = (int)cc.G;
-				b = (int)cc.B;
+				r = cc.R;
+				g = cc.G;
+				b = cc.B;
 				return;
 			}
-			if ((int)b2 <= point2)
+			if (level <= point2)
 			{
-				r = (int)cd.R;
-				g = (int)cd.G;
-				b = (int)cd.B;
+				r = cd.R;
+				g = cd.G;
+				b = cd.B;
 				return;
 			}
-			int num = point1 - point2;
-			int num2 = point1 - (int)b2;
-			int num3 = (int)b2 - point2;
-			r = (num3 * (int)cc.R + num2 * (int)cd.R) / num;
-			g = (num3 * (int)cc.G + num2 * (int)cd.G) / num;
-			b = (num3 * (int)cc.B + num2 * (int)cd.B) / num;
+			int range = point1 - point2;
+			int below = point1 - level;
+			int above = level - point2;
+			r = (above * cc.R + below * cd.R) / range;
+			g = (above * cc.G + below * cd.G) / range;
+			b = (above * cc.B + below * cd.B) / range;
 		}
 		/// <summary>
 		/// Orders the two gradient stops so that point1 is the higher grey level and cc is its
@@ -532,9 +511,9 @@ namespace Tinterr
 			{
 				cc = this.label_colorbox.BackColor;
 				cd = Color.Black;
-				cc_r = (int)cc.R;
-				cc_g = (int)cc.G;
-				cc_b = (int)cc.B;
+				cc_r = cc.R;
+				cc_g = cc.G;
+				cc_b = cc.B;
 			}
 			else
 			{
@@ -544,21 +523,19 @@ namespace Tinterr
 			int top = this.rect_changed.Top;
 			int right = this.rect_changed.Right;
 			int bottom = this.rect_changed.Bottom;
-			byte* ptr = null;
-			BitmapData bitmapData = null;
 			// The whole mask is locked: libgdiplus (Mono) writes a part-locked rectangle back to
 			// the top-left corner too.
-			bitmapData = this.bitmap_masklocal.LockBits(this.rect_mask, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
-			ptr = (byte*)bitmapData.Scan0;
+			BitmapData bitmapData = this.bitmap_masklocal.LockBits(this.rect_mask, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
+			byte* ptr = (byte*)bitmapData.Scan0;
 			for (int i = top; i < bottom; i++)
 			{
 				// Both the bitmap offset and the buffer index pos use full-image coordinates.
-				long offset = (long)i * (long)bitmapData.Stride + (long)left * 4L;
-				long pos = (long)(left + i * this.xsizem);
+				long offset = (long)i * bitmapData.Stride + left * 4;
+				long pos = left + i * this.xsizem;
 				for (int j = left; j < right; j++)
 				{
-					byte strength = (byte)((long)alpha * (long)this.paintbuffer[pos] / 255L);
-					if ((int)strength > 0)
+					byte strength = (byte)(alpha * this.paintbuffer[pos] / 255);
+					if (strength > 0)
 					{
 						if (gm)
 						{
@@ -566,52 +543,52 @@ namespace Tinterr
 						}
 						// Full strength overwrites the pixel, or clears its alpha when erasing,
 						// and skips the blend.
-						if ((int)strength == 255)
+						if (strength == 255)
 						{
-							if (tool == 0)
+							if (tool == TOOL_BRUSH)
 							{
-								ptr[offset + 3L] = 255;
-								ptr[offset + 2L] = (byte)cc_r;
-								ptr[offset + 1L] = (byte)cc_g;
+								ptr[offset + 3] = 255;
+								ptr[offset + 2] = (byte)cc_r;
+								ptr[offset + 1] = (byte)cc_g;
 								ptr[offset] = (byte)cc_b;
 							}
 							else
 							{
-								ptr[offset + 3L] = 0;
+								ptr[offset + 3] = 0;
 							}
 						}
 						else
 						{
 							int value = 0;
-							int oldAlpha = (int)ptr[offset + 3L];
-							if ((int)strength > 0)
+							int oldAlpha = ptr[offset + 3];
+							if (strength > 0)
 							{
 								// Source-over compositing. The old alpha keeps the share
 								// (255-s)/255. For example, s=128 over alpha 255 leaves remaining
 								// 127 and a new alpha of 255.
-								int remaining = (255 - (int)strength) * oldAlpha / 255;
-								if (tool == 0)
+								int remaining = (255 - strength) * oldAlpha / 255;
+								if (tool == TOOL_BRUSH)
 								{
-									value = (int)strength + remaining;
-									ptr[offset + 3L] = (byte)value;
+									value = strength + remaining;
+									ptr[offset + 3] = (byte)value;
 									// Colour is weighted by each part's alpha share. The divisor
 									// is at least strength, which is greater than zero here.
-									value = (cc_r * (int)strength + (int)ptr[offset + 2L] * remaining) / ((int)strength + remaining);
-									ptr[offset + 2L] = (byte)value;
-									value = (cc_g * (int)strength + (int)ptr[offset + 1L] * remaining) / ((int)strength + remaining);
-									ptr[offset + 1L] = (byte)value;
-									value = (cc_b * (int)strength + (int)ptr[offset] * remaining) / ((int)strength + remaining);
+									value = (cc_r * strength + ptr[offset + 2] * remaining) / (strength + remaining);
+									ptr[offset + 2] = (byte)value;
+									value = (cc_g * strength + ptr[offset + 1] * remaining) / (strength + remaining);
+									ptr[offset + 1] = (byte)value;
+									value = (cc_b * strength + ptr[offset] * remaining) / (strength + remaining);
 									ptr[offset] = (byte)value;
 								}
 								else
 								{
-									ptr[offset + 3L] = (byte)remaining;
+									ptr[offset + 3] = (byte)remaining;
 								}
 							}
 						}
 					}
-					offset += 4L;
-					pos += 1L;
+					offset += 4;
+					pos += 1;
 				}
 			}
 			this.bitmap_masklocal.UnlockBits(bitmapData);
@@ -622,9 +599,9 @@ namespace Tinterr
 		/// </summary>
 		private void SelfAdjust(int sx1, int sy1, int sx2, int sy2)
 		{
-			int num = 0;
-			int num2 = 255;
-			int num3 = 0;
+			int max = 0;
+			int min = 255;
+			int sum = 0;
 			if (sx1 < 0)
 			{
 				sx1 = 0;
@@ -643,82 +620,56 @@ namespace Tinterr
 			}
 			for (int i = sy1; i <= sy2; i++)
 			{
-				long num4 = (long)(sx1 + i * this.xsizem);
+				long index = sx1 + i * this.xsizem;
 				for (int j = sx1; j <= sx2; j++)
 				{
-					byte b = (byte)this.mipmap_gray[num4];
-					if ((int)b > num)
+					byte b = this.mipmap_gray[index];
+					if (b > max)
 					{
-						num = (int)b;
+						max = b;
 					}
-					if ((int)b < num2)
+					if (b < min)
 					{
-						num2 = (int)b;
+						min = b;
 					}
-					num3 += (int)b;
-					num4 += 1L;
+					sum += b;
+					index += 1;
 				}
 			}
 			// Mean over the clamped window. For example, a 3x3 window with a sum of 900 gives 100.
-			int num5 = num3 / (sy2 - sy1 + 1) / (sx2 - sx1 + 1);
-			this.AddInfoCommon(string.Concat(new string[]
-			{
-				"Self adjust: ",
-				sx1.ToString(),
-				" ",
-				sy1.ToString(),
-				" ",
-				sx2.ToString(),
-				" ",
-				sy2.ToString(),
-				": ",
-				num2.ToString(),
-				" ",
-				num5.ToString(),
-				" ",
-				num.ToString()
-			}), false);
+			int mean = sum / (sy2 - sy1 + 1) / (sx2 - sx1 + 1);
+			this.AddInfoCommon("Self adjust: " + sx1.ToString() + " " + sy1.ToString() + " " + sx2.ToString() + " " + sy2.ToString() + ": " + min.ToString() + " " + mean.ToString() + " " + max.ToString(), false);
 			// A flat window (max equal to min) leaves the gradient points unchanged.
-			if (num > num2)
+			if (max > min)
 			{
 				if (this.numericUpDown_gradientpoint1.Value >= this.numericUpDown_gradientpoint2.Value)
 				{
-					this.numericUpDown_gradientpoint1.Value = (num + num5) / 2;
-					this.numericUpDown_gradientpoint2.Value = (num2 + num5) / 2;
+					this.numericUpDown_gradientpoint1.Value = (max + mean) / 2;
+					this.numericUpDown_gradientpoint2.Value = (min + mean) / 2;
 					return;
 				}
-				this.numericUpDown_gradientpoint1.Value = (num2 + num5) / 2;
-				this.numericUpDown_gradientpoint2.Value = (num + num5) / 2;
+				this.numericUpDown_gradientpoint1.Value = (min + mean) / 2;
+				this.numericUpDown_gradientpoint2.Value = (max + mean) / 2;
 			}
 		}
 		private void PlaceLine(int sx1, int sy1, int sx2, int sy2)
 		{
 			// Brush diameter in mask pixels. Brush dabs are placed every half diameter along the
 			// segment.
-			int num = this.brush * 2 / Form_app.maskratio;
-			double num2 = Math.Sqrt(Math.Pow((double)(sx1 - sx2), 2.0) + Math.Pow((double)(sy1 - sy2), 2.0));
+			int diameter = this.brush * 2 / Form_app.maskratio;
+			double length = Math.Sqrt(Math.Pow(sx1 - sx2, 2.0) + Math.Pow(sy1 - sy2, 2.0));
 			// A zero-length segment makes the step infinite. The loop then places one dab at the
 			// start point. A brush under one mask pixel steps by half a pixel.
-			double num3 = (double)Math.Max(num, 1) / num2 / 2.0;
+			double step = Math.Max(diameter, 1) / length / 2.0;
 			if (this.bitmap_masklocal == null)
 			{
 				this.bitmap_masklocal = new Bitmap(this.xsizem, this.ysizem, this.bitmap_gray.PixelFormat);
 			}
-			this.form_logmouse.AddEntry(string.Concat(new string[]
-			{
-				"Line ",
-				sx1.ToString(),
-				" x ",
-				sy1.ToString(),
-				" > ",
-				sx2.ToString(),
-				" x ",
-				sy2.ToString()
-			}));
+			this.form_logmouse.AddEntry("Line " + sx1.ToString() + " x " + sy1.ToString() + " > " + sx2.ToString() + " x " + sy2.ToString());
 			// The changed rectangle is the segment's bounds grown by the brush, clipped to the
 			// mask, and merged into the stroke's running rectangle.
 			Rectangle rectangle = Rectangle.Union(new Rectangle(sx1, sy1, 0, 0), new Rectangle(sx2, sy2, 0, 0));
-			rectangle.Inflate(num, num);
+			rectangle.Inflate(diameter, diameter);
 			rectangle = Rectangle.Intersect(rectangle, this.rect_mask);
 			if (this.rect_changed.Width == 0)
 			{
@@ -728,15 +679,13 @@ namespace Tinterr
 			{
 				this.rect_changed = Rectangle.Union(this.rect_changed, rectangle);
 			}
-			int num4 = 0;
-			int num5 = 0;
-			double num6 = 0.0;
-			while (num6 < 1.0)
+			double t = 0.0;
+			while (t < 1.0)
 			{
-				num4 = (int)Math.Round((1.0 - num6) * (double)sx1 + num6 * (double)sx2);
-				num5 = (int)Math.Round((1.0 - num6) * (double)sy1 + num6 * (double)sy2);
-				this.PlaceBrushToBuffer(num4, num5);
-				num6 += num3;
+				int x = (int)Math.Round((1.0 - t) * sx1 + t * sx2);
+				int y = (int)Math.Round((1.0 - t) * sy1 + t * sy2);
+				this.PlaceBrushToBuffer(x, y);
+				t += step;
 			}
 			this.last_brush_x = sx2;
 			this.last_brush_y = sy2;
@@ -796,8 +745,7 @@ namespace Tinterr
 			this.SetChanges(this.changes + 1);
 			this.UpdateView(2);
 			this.PaintbufferClear();
-			long ticks = DateTime.Now.Ticks;
-			this.last_left_mouse_time = ticks / 10000L;
+			this.last_left_mouse_time = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
 			this.last_left_point2 = this.last_left_point;
 			this.last_left_mouse_x = e2.X;
 			this.last_left_mouse_y = e2.Y;
@@ -817,12 +765,12 @@ namespace Tinterr
 		/// </summary>
 		private bool AreMorphsReady()
 		{
-			bool flag = true;
+			bool ready = true;
 			for (int i = 0; i < this.frank_active; i++)
 			{
-				flag &= this.b_morph_readies[i];
+				ready &= this.b_morph_readies[i];
 			}
-			return flag;
+			return ready;
 		}
 		/// <summary>
 		/// Rebuilds the view in stages. Level 3 re-blends the reference frames, 2 rebuilds the mask
@@ -835,23 +783,23 @@ namespace Tinterr
 			{
 				return;
 			}
-			bool flag = this.AreMorphsReady();
-			if (level >= 3 && flag)
+			bool ready = this.AreMorphsReady();
+			if (level >= 3 && ready)
 			{
-				bool[] array = new bool[this.frank_active];
-				int num = 0;
+				bool[] selected = new bool[this.frank_active];
+				int bitmask = 0;
 				for (int i = 0; i < this.frank_active; i++)
 				{
-					array[i] = (this.frank_checkboxes[i].Checked && this.bitmap_frank[i] != null);
-					if (array[i])
+					selected[i] = (this.frank_checkboxes[i].Checked && this.bitmap_frank[i] != null);
+					if (selected[i])
 					{
 						// The bitmask marks which reference frames take part in the blend. Bit i
 						// stands for frame i.
-						num |= 1 << i;
+						bitmask |= 1 << i;
 					}
 				}
 				this.bitmap_maskblended = new Bitmap(this.xsizem, this.ysizem, this.bitmap_gray.PixelFormat);
-				this.GenerateErrorBlendedBitmap(ref this.bitmap_frank, num, this.frank_active, ref this.bitmap_maskblended);
+				this.GenerateErrorBlendedBitmap(ref this.bitmap_frank, bitmask, this.frank_active, ref this.bitmap_maskblended);
 			}
 			if (level >= 2)
 			{
@@ -946,15 +894,7 @@ namespace Tinterr
 			// restore it. It is reset only after the stroke ends.
 			if (!this.b_mousedown && this.rect_changed.Width > 0)
 			{
-				string[] parts = new string[6];
-				parts[0] = "Rect ";
-				Rectangle rectangle = this.rect_changed;
-				parts[1] = rectangle.ToString();
-				parts[2] = "/";
-				parts[3] = this.b_mousedown.ToString();
-				parts[4] = "/";
-				parts[5] = this.b_dragged.ToString();
-				this.form_logmouse.AddEntry(string.Concat(parts));
+				this.form_logmouse.AddEntry("Rect " + this.rect_changed.ToString() + "/" + this.b_mousedown.ToString() + "/" + this.b_dragged.ToString());
 				this.rect_changed = Rectangle.Empty;
 				this.form_logmouse.AddEntry("Rectangle has been reset.");
 			}
@@ -993,19 +933,14 @@ namespace Tinterr
 				return;
 			}
 			Rectangle rect = new Rectangle(0, 0, this.xsizem, this.ysizem);
-			byte* ptr = null;
-			byte* ptr2 = null;
-			BitmapData bitmapData = null;
-			BitmapData bitmapData2 = null;
-			long shift = 0L;
-			bitmapData = this.bitmap_masklocal.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
-			ptr = (byte*)bitmapData.Scan0;
+			BitmapData bitmapData = this.bitmap_masklocal.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
+			byte* ptr = (byte*)bitmapData.Scan0;
 			// A linear shift of (x + y·width) pixels equals the 2D translation, because the bounds
 			// checks keep the source inside the same grid. The copy assumes the stride equals the
 			// width times 4.
-			shift = (long)(translatex + translatey * this.xsizem);
-			bitmapData2 = this.bitmap_undo.LockBits(rect, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
-			ptr2 = (byte*)bitmapData2.Scan0;
+			long shift = translatex + translatey * this.xsizem;
+			BitmapData bitmapData2 = this.bitmap_undo.LockBits(rect, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+			byte* ptr2 = (byte*)bitmapData2.Scan0;
 			for (int i = 0; i < this.ysizem; i++)
 			{
 				for (int j = 0; j < this.xsizem; j++)
@@ -1015,10 +950,10 @@ namespace Tinterr
 						if (i - translatey >= 0 && i - translatey < this.ysizem)
 						{
 							int index = j + i * this.xsizem;
-							ptr[index * 4] = ptr2[(index - shift) * 4L];
-							ptr[index * 4 + 1] = ptr2[(index - shift) * 4L + 1L];
-							ptr[index * 4 + 2] = ptr2[(index - shift) * 4L + 2L];
-							ptr[index * 4 + 3] = ptr2[(index - shift) * 4L + 3L];
+							ptr[index * 4] = ptr2[(index - shift) * 4];
+							ptr[index * 4 + 1] = ptr2[(index - shift) * 4 + 1];
+							ptr[index * 4 + 2] = ptr2[(index - shift) * 4 + 2];
+							ptr[index * 4 + 3] = ptr2[(index - shift) * 4 + 3];
 						}
 					}
 				}
