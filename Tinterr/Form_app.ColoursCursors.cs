@@ -222,7 +222,7 @@ public partial class Form_app : Form
 
 	private void trackBar_hue_Scroll(object sender, EventArgs e)
 		{
-		SetActiveHue((int)trackBar_hue.Value);
+		SetActiveHue(trackBar_hue.Value);
 		}
 
 	/// <summary>
@@ -466,10 +466,10 @@ public partial class Form_app : Form
 		int byte_idx = idx / 8;
 		int bit_idx  = idx % 8;
 		byte bit_val = (byte)(128 >> bit_idx);
-		// The plane offset counts from frank_max+56, so the result is only correct while that sum
-		// equals the header length the cursor array was built with.
-		if ((val & 1) > 0) curdata[frank_max+56      + byte_idx] &= (byte)~bit_val;
-		if ((val & 2) > 0) curdata[frank_max+56+cplanesize + byte_idx] &= (byte)~bit_val;
+		// The plane offset counts from 66, four bytes before the end of the cheadersize header
+		// that CreateCursorByteArray writes.
+		if ((val & 1) > 0) curdata[66      + byte_idx] &= (byte)~bit_val;
+		if ((val & 2) > 0) curdata[66+cplanesize + byte_idx] &= (byte)~bit_val;
 		}
 	
 	// size of a cursor is 32, 64, 96, 128, 160, 192 or 224

@@ -841,9 +841,9 @@ namespace Tinterr
                                     int order = y * xsizem + x;
                                     int diff = Math.Abs(mipmap_gray[order] - mipmap_clip[order - orderCenter]);
                                     // A pixel is copied only when its gray difference is within
-                                    // frank_max and smaller than any earlier paste here, so the
+                                    // 10 and smaller than any earlier paste here, so the
                                     // best match wins per pixel.
-                                    if (diff <= frank_max && diff < mipmap_diff[order])
+                                    if (diff <= 10 && diff < mipmap_diff[order])
                                     {
                                         mipmap_diff[order] = (byte)diff;
 

@@ -224,7 +224,7 @@ namespace Tinterr
 
 		/// <summary>
 		/// Debug dump of the top-left 100x100 cells of the paint buffer to paintbuffer.txt in the
-		/// current directory. Each cell becomes the character 64 plus value divided by frank_max,
+		/// current directory. Each cell becomes the character 64 plus value divided by 10,
 		/// so 0 prints as '@'. This assumes the mask is at least 100 pixels in each direction.
 		/// </summary>
 		private void PaintbufferExport()
@@ -238,7 +238,7 @@ namespace Tinterr
 				{
 					// String concatenation in the loop builds about ten thousand intermediate
 					// strings.
-					strpaint += Convert.ToChar(64 + (paintbuffer[srcindex] / frank_max)).ToString();
+					strpaint += Convert.ToChar(64 + (paintbuffer[srcindex] / 10)).ToString();
 					srcindex++;
 				}
 				strpaint += Environment.NewLine;

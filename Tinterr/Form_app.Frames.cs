@@ -18,10 +18,8 @@ namespace Tinterr
         {
             int thispos = position;
             // Offsets are tried in this order, so the nearest neighbours are generated first.
-            // Keyframes (type 0) and frames already marked in pregenerated_array are skipped. The
-            // same frame can be listed twice when two offsets land on it, for example if frank_max
-            // equals 2, 3 or 100.
-            int[] ngb = new int[] { 1, -1, Form_app.frank_max, -1 * Form_app.frank_max, 2, -2, 100, -100, 3, -3 };
+            // Keyframes (type 0) and frames already marked in pregenerated_array are skipped.
+            int[] ngb = new int[] { 1, -1, 10, -10, 2, -2, 100, -100, 3, -3 };
             // Sized for the worst case. Only the first count entries are filled, and the rest stay
             // 0, so the logged list also shows trailing zeros.
             int[] positions = new int[ngb.Length];

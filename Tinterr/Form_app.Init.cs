@@ -262,7 +262,7 @@ namespace Tinterr
 			toolTip_slow.SetToolTip(label_pos, "Ctrl + M\n" + "display full log of mouse events");
 
 			// rapid tooltips
-			toolTip_quick.AutomaticDelay = frank_max; // delay before hyperfast tooltips
+			toolTip_quick.AutomaticDelay = 10; // delay before hyperfast tooltips
 			toolTip_quick.AutoPopDelay = 10000; // how long tooltips will be visible
 
 			this.Text += " Public";
@@ -643,9 +643,9 @@ namespace Tinterr
 		private void GenerateTPNGsInDaHood()
 		{
 			int pos_init = position;
-			// Covers positions from 10 before to frank_max after the current one. Keyframes and
+			// Covers positions from 10 before to 10 after the current one. Keyframes and
 			// positions already pregenerated are skipped.
-			for (int i = -10; i <= frank_max; i++)
+			for (int i = -10; i <= 10; i++)
 			{
 				int p = pos_init + i;
 				if (p >= 0 && p < file_gray_array.Length && file_frametype_array[p] != Const.FRAME_KEY && pregenerated_array[p] == 0)
