@@ -481,9 +481,7 @@ namespace Tinterr {
             for (int i = 0; i < frank_active; i++) 
             {
                 MorphLoaderStart each = new MorphLoaderStart { loader = once };
-#pragma warning disable CS1690 // Accessing a member on a field of a marshal-by-reference class may cause a run-time exception
                 each.safei = i;
-#pragma warning restore CS1690 // Accessing a member on a field of a marshal-by-reference class may cause a run-time exception
                 if (keyframe_ids[i] >= 0 && keyframe_ids[i] < file_gray_array.Length) {
                     string str_slow = "";
                     if (secondary_ids[i] >= 0 && secondary_ids[i] < file_gray_array.Length)
